@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class _Screen : MonoBehaviour 
+{
+	/// <summary>
+	/// Awake does nothing here.
+	/// </summary>
+	void Awake()
+	{
+	}
+}
