@@ -63,7 +63,7 @@ public class Categories : MonoBehaviour
 			// equals 1.
 			if (currentIndex >= 8)
 			{
-				bool prem = (S.getCarProperty((S.car)(currentIndex - 5)) == 1);
+				bool prem = ((int)S.getCarProperty((S.car)(currentIndex - 5)) == 1);
 				currentItem.transform.GetChild(2).gameObject.SetActive(prem);
 			}
 			

@@ -55,7 +55,7 @@ public class MusicHandler : MonoBehaviour
 	void Awake()
 	{
 		// Only the instance created coming from the main menu becomes the handler.
-		if (S.lastScreen != S.screens.MainMenu)
+		if (S.lastScreen != S.screens.TitleScreen)
 		{
 			Debug.Log("omni has awaken " + S.currentScreen);
 			return;

@@ -367,8 +367,8 @@ public static class PlayerPrefsX
     /// <param name="arrayList">A list of the ArrayLists that you need to store</param>
     public static void SetListsOfArrayLists(string key, List<ArrayList> arrayList)
     {
-        // Unlike SetArrayLists, an empty list is ignored and earlier data stays in place.
-        if (arrayList.Count == 0) return; // nothing to store
+        // An empty list is stored as zero lists, so earlier data does not come back on load.
+        if (arrayList.Count == 0) { PlayerPrefs.SetInt(key, 0); PlayerPrefs.SetInt(key + "ListsNr", 0); return; }
 
         string typeNames = "00";
 

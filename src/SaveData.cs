@@ -94,7 +94,7 @@ public class SaveData : MonoBehaviour {
 					data[item.Key.ToString()] = PlayerPrefsX.GetListsOfArrayLists(item.Key.ToString());
 					
 					if(S.ownedCars.Count > 0){
-						Debug.Log((string)D.ToString(S.ownedCars[0]));
+						Debug.Log((string)CollectionFormatter.ToString(S.ownedCars[0]));
 					}
 					
 					break;
@@ -193,9 +193,9 @@ public class SaveData : MonoBehaviour {
 			
 		}
 		S.savedArray = data;
-		PlayerPrefs.SetInt("musicOn", musicOn);
-		PlayerPrefs.SetInt("soundOn", soundOn);
-		PlayerPrefs.SetInt("hasBoughtSomething", hasBoughtSomething);
+		S.musicOn = musicOn == 1;
+		S.soundOn = soundOn == 1;
+		S.hasBoughtSomething = hasBoughtSomething == 1;
 		S.Save();
 		
 	}

@@ -35,9 +35,9 @@ public class TitleScreen : MonoBehaviour
 		// check for bonus
 		int consecDays = CheckForReplayBonus(); 
 		
-		// The bonus panel is shown only when coming from Home and the day count is not negative;
+		// The bonus panel is shown only when coming from the title screen and the day count is not negative;
 		// otherwise the buttons come in at once.
-		if (consecDays >= 0 && S.lastScreen == S.screens.Home)
+		if (consecDays >= 0 && S.lastScreen == S.screens.TitleScreen)
 		{
 			bonusPannel.Show(consecDays);
 		}

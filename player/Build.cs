@@ -1,0 +1,72 @@
+using System;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>What a scene builder uses to make the objects the scripts look up, as the editor would.</summary>
+	public static class Build
+	{
+		public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
+		{
+			GameObject go = new GameObject(name);
+			if (parent != null) go.transform.parent = parent.transform;
+			go.transform.localPosition = new Vector3(x, y, z);
+			return go;
+		}
+
+		public static T Add<T>(string name, GameObject parent = null, float x = 0, float y = 0) where T : Component
+		{
+			return Obj(name, parent, x, y).AddComponent<T>();
+		}
+
+		public static GameObject Inactive(GameObject go) { go.SetActive(false); return go; }
+
+		public static UILabel Label(string name, GameObject parent, string text = "")
+		{
+			UILabel label = Add<UILabel>(name, parent);
+			label.text = text;
+			return label;
+		}
+
+		/// <summary>An NGUI button whose click calls that method of the target, with its label child.</summary>
+		public static UIButton Button(string name, GameObject parent, MonoBehaviour target, string method, string text = null)
+		{
+			UIButton button = Add<UIButton>(name, parent);
+			button.gameObject.AddComponent<BoxCollider>();
+			if (target != null) button.onClick.Add(new EventDelegate(target, method));
+			if (text != null) Label("Label", button.gameObject, text);
+			return button;
+		}
+
+		public static UI2DSprite Sprite(string name, GameObject parent, string spriteName = null)
+		{
+			UI2DSprite sprite = Add<UI2DSprite>(name, parent);
+			if (spriteName != null) sprite.sprite2D = Assets.Sprite(spriteName);
+			return sprite;
+		}
+
+		public static AudioSource Audio(GameObject go)
+		{
+			AudioSource source = go.AddComponent<AudioSource>();
+			source.playOnAwake = false;
+			return source;
+		}
+
+		/// <summary>A clip whose events call those methods at those times.</summary>
+		public static AnimationClip Clip(string name, float length, params object[] timesAndMethods)
+		{
+			AnimationClip clip = new AnimationClip(name, length);
+			for (int i = 0; i + 1 < timesAndMethods.Length; i += 2)
+				clip.AddEvent(new AnimationEvent { time = Convert.ToSingle(timesAndMethods[i]), functionName = (string)timesAndMethods[i + 1] });
+			return clip;
+		}
+
+		public static Animation Animation(GameObject go, params AnimationClip[] clips)
+		{
+			Animation animation = go.AddComponent<Animation>();
+			animation.playAutomatically = false;
+			foreach (AnimationClip clip in clips) animation.AddClip(clip, clip.name);
+			return animation;
+		}
+	}
+}

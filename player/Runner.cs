@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>
+	/// Does the Unity player's part: registers the scenes, loads the first one, runs 60 frames a simulated
+	/// second, turns commands into input and prints what the game shows and asks of its host.
+	/// </summary>
+	public class Runner
+	{
+		readonly TextWriter output;
+		public bool Quit { get; private set; }
+		public int Exceptions { get; private set; }
+
+		public Runner(TextWriter output, string prefsFile, int? seed)
+		{
+			this.output = output;
+			Engine.SetScreen(1280, 720);
+			Engine.SetPrefsFile(prefsFile);
+			if (seed.HasValue) Engine.SetSeed(seed.Value);
+			Assets.Install();
+			TitleScene.Register();
+			DealerScene.Register();
+			GarageScene.Register();
+			MapScene.Register();
+			RaceScene.Register();
+			StoryScene.Register();
+			Engine.SceneLoaded += name => output.WriteLine("scene " + name);
+			Engine.SceneMissing += name => output.WriteLine("no scene named " + name + " yet");
+			Engine.ExternalEvaluated += script => output.WriteLine("page " + script);
+			Engine.Logged += text => { if (text.StartsWith("Exception")) Exceptions++; };
+			GA_Design.Recorded += e => output.WriteLine("analytics " + e);
+		}
+
+		public void Start()
+		{
+			Engine.LoadScene("TitleScreen-final");
+			Frames(1);
+		}
+
+		/// <summary>Runs one command line; false once the game has quit.</summary>
+		public bool Execute(string line)
+		{
+			string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || Quit) return !Quit;
+			string rest = line.Trim().Substring(words[0].Length).Trim();
+			switch (words[0].ToLowerInvariant())
+			{
+				case "tap": Tap(rest); break;
+				case "press": Key(rest, true); break;
+				case "release": Key(rest, false); break;
+				case "drag": Drag(words); break;
+				case "wait":
+					float seconds;
+					if (words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) Frames((int)Math.Round(seconds * 60));
+					else output.WriteLine("wait takes a number of seconds, e.g. wait 1.5");
+					break;
+				case "show": Show(); break;
+				case "quit": Application.Quit(); Frames(0); break;
+				default: output.WriteLine("unknown command " + words[0] + " (tap NAME, press KEY, release KEY, drag X1 Y1 X2 Y2, wait SECONDS, show, quit)"); break;
+			}
+			return !Quit;
+		}
+
+		void Frames(int count)
+		{
+			for (int i = 0; i < count && !Engine.QuitRequested; i++) Engine.Step();
+			if (Engine.QuitRequested && !Quit) { Quit = true; output.WriteLine("quit"); }
+		}
+
+		/// <summary>Active objects in the order of the scene, a parent before its children.</summary>
+		static IEnumerable<GameObject> ActiveObjects()
+		{
+			List<GameObject> all = new List<GameObject>();
+			foreach (GameObject root in Engine.Objects.Where(o => o.transform.parent == null && o.activeInHierarchy)) Collect(root.transform, all);
+			return all;
+		}
+
+		static void Collect(Transform t, List<GameObject> all)
+		{
+			if (!t.gameObject.activeInHierarchy) return;
+			all.Add(t.gameObject);
+			for (int i = 0; i < t.childCount; i++) Collect(t.GetChild(i), all);
+		}
+
+		static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+		/// <summary>The active object of that name (or ending in that path); a clickable one first.</summary>
+		static GameObject Find(string name)
+		{
+			List<GameObject> found = ActiveObjects().Where(o => o.name == name || PathOf(o.transform).EndsWith("/" + name)).ToList();
+			return found.FirstOrDefault(o => o.GetComponent<Collider>() != null || o.GetComponent<Collider2D>() != null || o.GetComponent<UIButton>() != null) ?? found.FirstOrDefault();
+		}
+
+		void Tap(string name)
+		{
+			GameObject target = Find(name);
+			if (target == null) { output.WriteLine("nothing named " + name + " on screen"); return; }
+			Collider2D box = target.GetComponent<Collider2D>();
+			Camera camera = null;
+			for (Transform t = target.transform; t != null && camera == null; t = t.parent) camera = t.GetComponent<Camera>();
+			if (box != null && camera != null)
+			{
+				Vector3 point = camera.WorldToScreenPoint(target.transform.position);
+				Engine.SetMouse(point, true);
+				Frames(1);
+				Engine.SetMouse(point, false);
+				Frames(1);
+				return;
+			}
+			target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+			Frames(1);
+		}
+
+		void Key(string name, bool down)
+		{
+			KeyCode key;
+			Dictionary<string, KeyCode> aliases = new Dictionary<string, KeyCode>(StringComparer.OrdinalIgnoreCase)
+			{ { "Up", KeyCode.UpArrow }, { "Down", KeyCode.DownArrow }, { "Esc", KeyCode.Escape }, { "Enter", KeyCode.Return } };
+			if (!aliases.TryGetValue(name, out key) && !Enum.TryParse(name, true, out key))
+			{
+				output.WriteLine("no key named " + name + " (e.g. Space, Up, Escape, N, C)");
+				return;
+			}
+			Engine.SetKey(key, down);
+			Frames(1);
+		}
+
+		void Drag(string[] words)
+		{
+			float[] v = new float[4];
+			if (words.Length != 5 || !Enumerable.Range(0, 4).All(i => float.TryParse(words[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out v[i])))
+			{
+				output.WriteLine("drag takes four screen coordinates: drag X1 Y1 X2 Y2");
+				return;
+			}
+			Vector3 from = new Vector3(v[0], v[1]), to = new Vector3(v[2], v[3]);
+			Engine.SetMouse(from, true);
+			Frames(1);
+			for (int i = 1; i <= 6; i++)
+			{
+				Engine.SetMouse(Vector3.LerpUnclamped(from, to, i / 6f), true);
+				Frames(1);
+			}
+			Engine.SetMouse(to, false);
+			Frames(1);
+		}
+
+		/// <summary>The scene, the texts of active labels, text meshes and GUI, and the open panels and popups.</summary>
+		void Show()
+		{
+			output.WriteLine("== " + Engine.Scene);
+			foreach (GameObject o in ActiveObjects())
+			{
+				UILabel label = o.GetComponent<UILabel>();
+				TextMesh mesh = o.GetComponent<TextMesh>();
+				if (label != null && label.enabled && label.text.Trim().Length > 0) output.WriteLine("label " + o.name + ": " + label.text.Replace("\n", " / "));
+				if (mesh != null && mesh.text.Trim().Length > 0 && (o.renderer == null || o.renderer.enabled)) output.WriteLine("text " + o.name + ": " + mesh.text.Replace("\n", " / "));
+				UIPopupList list = o.GetComponent<UIPopupList>();
+				if (list != null && list.isOpen) output.WriteLine("open list " + o.name + ": " + string.Join(", ", list.items));
+				if (o.GetComponent<UIPanel>() != null && o.transform.parent != null) output.WriteLine("open panel " + o.name);
+				if (o.GetComponent<PopUp>() != null || o.GetComponent<TSPop>() != null) output.WriteLine("open popup " + o.name);
+			}
+			foreach (string text in Engine.GuiTexts) output.WriteLine("gui: " + text.Trim().Replace("\n", " / "));
+		}
+	}
+}
