@@ -90,11 +90,25 @@ namespace Player
 
 		static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 
-		/// <summary>The active object of that name (or ending in that path); a clickable one first.</summary>
+		/// <summary>The active object of that name (or ending in that path) that takes clicks: one whose collider is on first.</summary>
 		static GameObject Find(string name)
 		{
 			List<GameObject> found = ActiveObjects().Where(o => o.name == name || PathOf(o.transform).EndsWith("/" + name)).ToList();
-			return found.FirstOrDefault(o => o.GetComponent<Collider>() != null || o.GetComponent<Collider2D>() != null || o.GetComponent<UIButton>() != null) ?? found.FirstOrDefault();
+			Func<GameObject, bool> colliderOn = o => o.GetComponents<Collider>().Any(c => c.enabled) || o.GetComponents<Collider2D>().Any(c => c.enabled);
+			Func<GameObject, bool> noCollider = o => o.GetComponent<Collider>() == null && o.GetComponent<Collider2D>() == null;
+			return found.FirstOrDefault(colliderOn) ?? found.FirstOrDefault(noCollider);
+		}
+
+		/// <summary>NGUI's own fading: a widget shows with its alpha times that of the widgets and panels above it.</summary>
+		static bool Visible(GameObject o)
+		{
+			for (Transform t = o.transform; t != null; t = t.parent)
+			{
+				UIWidget widget = t.GetComponent<UIWidget>();
+				UIPanel panel = t.GetComponent<UIPanel>();
+				if (widget != null && widget.alpha < 0.01f || panel != null && panel.alpha < 0.01f) return false;
+			}
+			return true;
 		}
 
 		void Tap(string name)
@@ -159,11 +173,11 @@ namespace Player
 			{
 				UILabel label = o.GetComponent<UILabel>();
 				TextMesh mesh = o.GetComponent<TextMesh>();
-				if (label != null && label.enabled && label.text.Trim().Length > 0) output.WriteLine("label " + o.name + ": " + label.text.Replace("\n", " / "));
+				if (label != null && label.enabled && label.text.Trim().Length > 0 && Visible(o)) output.WriteLine("label " + o.name + ": " + label.text.Replace("\n", " / "));
 				if (mesh != null && mesh.text.Trim().Length > 0 && (o.renderer == null || o.renderer.enabled)) output.WriteLine("text " + o.name + ": " + mesh.text.Replace("\n", " / "));
 				UIPopupList list = o.GetComponent<UIPopupList>();
 				if (list != null && list.isOpen) output.WriteLine("open list " + o.name + ": " + string.Join(", ", list.items));
-				if (o.GetComponent<UIPanel>() != null && o.transform.parent != null) output.WriteLine("open panel " + o.name);
+				if (o.GetComponent<UIPanel>() != null && o.transform.parent != null && Visible(o)) output.WriteLine("open panel " + o.name);
 				if (o.GetComponent<PopUp>() != null || o.GetComponent<TSPop>() != null) output.WriteLine("open popup " + o.name);
 			}
 			foreach (string text in Engine.GuiTexts) output.WriteLine("gui: " + text.Trim().Replace("\n", " / "));

@@ -61,7 +61,7 @@ public class TweenAlpha : UITweener
 		}
 	}
 
-	protected override void Apply(float f) { value = Mathf.Lerp(from, to, f); }
+	protected override void Apply(float f) { value = f >= 1f ? to : Mathf.Lerp(from, to, f); }
 
 	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
 	{
@@ -114,7 +114,7 @@ public class TweenPosition : UITweener
 {
 	public Vector3 from, to;
 
-	protected override void Apply(float f) { transform.localPosition = Vector3.Lerp(from, to, f); }
+	protected override void Apply(float f) { transform.localPosition = f >= 1f ? to : Vector3.Lerp(from, to, f); }
 }
 
 public class TweenVolume : UITweener
@@ -124,7 +124,7 @@ public class TweenVolume : UITweener
 	protected override void Apply(float f)
 	{
 		AudioSource src = GetComponent<AudioSource>();
-		if (src != null) src.volume = Mathf.Lerp(from, to, f);
+		if (src != null) src.volume = f >= 1f ? to : Mathf.Lerp(from, to, f);
 	}
 
 	public static TweenVolume Begin(GameObject go, float duration, float targetVolume)

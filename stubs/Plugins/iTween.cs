@@ -172,13 +172,15 @@ public class iTween : MonoBehaviour
 			Set(start + end * shake);
 			return;
 		}
+		// At the end the exact target, not start + (end - start).
+		bool last = p >= 1f;
 		float e = Ease(ease, p);
 		if (type == "value")
-			Send(args["onupdatetarget"], args["onupdate"] as string, fromValue + (toValue - fromValue) * e);
+			Send(args["onupdatetarget"], args["onupdate"] as string, last ? toValue : fromValue + (toValue - fromValue) * e);
 		else if (type == "fade")
-			for (int i = 0; i < fadeMaterials.Count; i++) SetAlpha(fadeMaterials[i], fromValue + (fadeAlphas[i] - fromValue) * e);
+			for (int i = 0; i < fadeMaterials.Count; i++) SetAlpha(fadeMaterials[i], last ? fadeAlphas[i] : fromValue + (fadeAlphas[i] - fromValue) * e);
 		else
-			Set(start + (end - start) * e);
+			Set(last ? end : start + (end - start) * e);
 	}
 
 	void Send(object target, string message, object value)
