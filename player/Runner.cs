@@ -114,6 +114,8 @@ namespace Player
 		void Tap(string name)
 		{
 			GameObject target = Find(name);
+			UIPopupList list = target != null ? null : ActiveObjects().Select(o => o.GetComponent<UIPopupList>()).FirstOrDefault(l => l != null && l.isOpen && l.items.Contains(name));
+			if (list != null) { list.Select(name); Frames(1); return; } // an item of an open popup list
 			if (target == null) { output.WriteLine("nothing named " + name + " on screen"); return; }
 			Collider2D box = target.GetComponent<Collider2D>();
 			Camera camera = null;

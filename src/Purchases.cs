@@ -307,7 +307,7 @@ public class Purchases : MonoBehaviour {
 		}else if(currentCat == S.car.spoiler){
 			power = spoilerPrices[Garage.currentSpoiler] * powerToPriceRatio;
 		}else if(currentCat == S.car.jante){
-			power = wheelPrices[Garage.currentWheels] * powerToPriceRatio;
+			power = wheelPrices[Garage.currentWheels-1] * powerToPriceRatio;
 		}else if(currentCat == S.car.shark){
 			power = sharkPrices[Garage.currentShark] * powerToPriceRatio;
 		}else{
