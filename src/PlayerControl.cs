@@ -13,7 +13,7 @@ public class PlayerControl : Car
 		// The car is counted as finished 45 units before S.finishLine.
 		finishingLine = S.finishLine - 45;
 		nitroIsOn = false;
-		CarInitialize(S.selectedCar);
+		CarInitialize(S.selectedCar + 1);
 	}
 
 	public void StartRace(){
