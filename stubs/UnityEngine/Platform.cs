@@ -168,7 +168,7 @@ namespace UnityEngine
 				string text = pair.Value is float ? ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
 				b.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(text)).Append('\n');
 			}
-			File.WriteAllText(file, b.ToString(), Encoding.UTF8);
+			File.WriteAllText(file, b.ToString(), new UTF8Encoding(false));
 		}
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
