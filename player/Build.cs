@@ -21,6 +21,24 @@ namespace Player
 
 		public static GameObject Inactive(GameObject go) { go.SetActive(false); return go; }
 
+		/// <summary>
+		/// The interface camera of the dealer and the garage, orthographic in NGUI units (666 high), with Anchor and
+		/// CheckMouseOffset, whose anchors bound the view's area (the right one is each screen's own).
+		/// </summary>
+		public static CheckMouseOffset InterfaceCamera()
+		{
+			GameObject uiCamera = Obj("Camera", Obj("UI Root"));
+			Camera camera = uiCamera.AddComponent<Camera>();
+			camera.orthographic = true;
+			camera.orthographicSize = 333;
+			CheckMouseOffset offset = uiCamera.AddComponent<CheckMouseOffset>();
+			offset.upAnchor = Obj("UpAnchor", uiCamera, 0, 222).transform;
+			offset.downAnchor = Obj("DownAnchor", uiCamera, 0, -222).transform;
+			offset.leftAnchor = Obj("LeftAnchor", uiCamera, -296).transform;
+			Obj("Anchor", uiCamera, 592, 333).AddComponent<Anchor>();
+			return offset;
+		}
+
 		public static UILabel Label(string name, GameObject parent, string text = "")
 		{
 			UILabel label = Add<UILabel>(name, parent);

@@ -47,18 +47,10 @@ namespace Player
 			DealerCameraMove view = pivot.AddComponent<DealerCameraMove>();
 			Player.Build.Obj("Main Camera", pivot, 0, 1.5f, -9).AddComponent<Camera>();
 
-			// The interface, seen by an orthographic camera in NGUI units (666 high).
-			GameObject uiCamera = Player.Build.Obj("Camera", Player.Build.Obj("UI Root"));
-			Camera camera = uiCamera.AddComponent<Camera>();
-			camera.orthographic = true;
-			camera.orthographicSize = 333;
-			CheckMouseOffset offset = uiCamera.AddComponent<CheckMouseOffset>();
+			CheckMouseOffset offset = Player.Build.InterfaceCamera();
+			GameObject uiCamera = offset.gameObject;
 			offset.dealer = view;
-			offset.upAnchor = Player.Build.Obj("UpAnchor", uiCamera, 0, 222).transform;
-			offset.downAnchor = Player.Build.Obj("DownAnchor", uiCamera, 0, -222).transform;
-			offset.leftAnchor = Player.Build.Obj("LeftAnchor", uiCamera, -296).transform;
 			offset.rightAnchor = Player.Build.Obj("RightAnchor", uiCamera, 370).transform;
-			Player.Build.Obj("Anchor", uiCamera, 592, 333).AddComponent<Anchor>();
 
 			UIWidget ui = Player.Build.Add<UIWidget>("Interface", uiCamera);
 			view.interfata = ui.gameObject;

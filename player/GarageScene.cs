@@ -38,17 +38,9 @@ namespace Player
 			GarajCameraMove view = pivot.AddComponent<GarajCameraMove>();
 			Player.Build.Obj("Main Camera", pivot, 0, 1.5f, -9).AddComponent<Camera>();
 
-			// The interface, seen by an orthographic camera in NGUI units (666 high); the anchors bound the view's area.
-			GameObject uiCamera = Player.Build.Obj("Camera", Player.Build.Obj("UI Root"));
-			Camera camera = uiCamera.AddComponent<Camera>();
-			camera.orthographic = true;
-			camera.orthographicSize = 333;
-			CheckMouseOffset offset = uiCamera.AddComponent<CheckMouseOffset>();
+			CheckMouseOffset offset = Player.Build.InterfaceCamera();
+			GameObject uiCamera = offset.gameObject;
 			offset.garaj = view;
-			offset.upAnchor = Player.Build.Obj("UpAnchor", uiCamera, 0, 222).transform;
-			offset.downAnchor = Player.Build.Obj("DownAnchor", uiCamera, 0, -222).transform;
-			offset.leftAnchor = Player.Build.Obj("LeftAnchor", uiCamera, -296).transform;
-			Player.Build.Obj("Anchor", uiCamera, 592, 333).AddComponent<Anchor>();
 
 			GameObject ui = Player.Build.Add<UIWidget>("Interface", uiCamera).gameObject;
 			view.interfata = ui;

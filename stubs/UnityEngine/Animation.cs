@@ -58,7 +58,6 @@ namespace UnityEngine
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
 		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name)
@@ -95,7 +94,6 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal string stateName;
-		public float normalizedTime;
 		public bool IsName(string name) { return stateName == name; }
 	}
 
@@ -127,7 +125,7 @@ namespace UnityEngine
 		public void SetTrigger(string name) { triggers.Add(name); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
-			return new AnimatorStateInfo { stateName = current?.clip.name, normalizedTime = current == null || current.clip.length == 0 ? 0 : time / current.clip.length };
+			return new AnimatorStateInfo { stateName = current?.clip.name };
 		}
 
 		public void Play(int stateNameHash) { Play(stateNameHash, 0, 0); }

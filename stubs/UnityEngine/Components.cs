@@ -141,10 +141,7 @@ namespace UnityEngine
 		public static Material skybox;
 	}
 
-	public class Light : Behaviour
-	{
-		public float intensity = 1;
-	}
+	public class Light : Behaviour { }
 
 	/// <summary>Looks down its local z axis; ScreenToWorldPoint and WorldToScreenPoint are each other's inverse.</summary>
 	public class Camera : Behaviour
@@ -184,7 +181,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
 		public bool mute, loop, playOnAwake = true;
-		public AudioClip lastOneShot;
 		bool playing;
 		float startedAt;
 
@@ -194,13 +190,11 @@ namespace UnityEngine
 		}
 		public void Play() { playing = true; startedAt = Time.realtimeSinceStartup; }
 		public void Stop() { playing = false; }
-		public void PlayOneShot(AudioClip oneShot) { lastOneShot = oneShot; }
+		public void PlayOneShot(AudioClip oneShot) { }
 
 		internal override void OnActivated() { if (playOnAwake && clip != null && !playing) Play(); }
 		internal override void OnEnabledChanged(bool enabled) { if (enabled) OnActivated(); else playing = false; }
 	}
-
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
 	/// <summary>Moved each fixed step by its velocity; forces change the velocity by their mass.</summary>
 	public class Rigidbody : Component

@@ -19,7 +19,7 @@ namespace UnityEngine
 	public enum DeviceType { Unknown, Handheld, Console, Desktop }
 	public enum NPOTSupport { None, Restricted, Full }
 
-	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public static class Input
 	{
@@ -36,7 +36,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !previous.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !held.Contains(key) && previous.Contains(key); }
-		public static bool GetButton(string name) { return GetKey(buttons[name]); }
 		public static bool GetButtonDown(string name) { return GetKeyDown(buttons[name]); }
 		public static bool GetButtonUp(string name) { return GetKeyUp(buttons[name]); }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
@@ -63,7 +62,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static void LoadLevel(string name) { Engine.pendingScene = name; }
-		public static string loadedLevelName { get { return Engine.Scene; } }
 		public static void Quit() { Engine.QuitRequested = true; }
 		public static void ExternalEval(string script) { Engine.RaiseExternalEval(script); }
 		/// <summary>The address of the page the game runs in; the player runs it outside a page.</summary>
@@ -172,7 +170,6 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteAll() { values.Clear(); Save(); }
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
