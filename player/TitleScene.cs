@@ -26,6 +26,7 @@ namespace Player
 			GameObject scripts = Player.Build.Obj("_Scripts");
 			TitleScreen title = scripts.AddComponent<TitleScreen>();
 			scripts.AddComponent<DeviceChecking>();
+			scripts.AddComponent<_Screen>();
 
 			// The UI camera's source plays the click sounds; SoundHandler mutes it when sound is off.
 			GameObject root = Player.Build.Obj("UI Root");

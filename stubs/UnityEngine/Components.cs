@@ -131,7 +131,7 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static void Box(Rect position, string text, GUIStyle style) { Label(position, text, style); }
-		public static void Label(Rect position, string text, GUIStyle style) { if (!string.IsNullOrEmpty(text)) Engine.guiTexts.Add(text); }
+		public static void Label(Rect position, string text, GUIStyle style) { if (!string.IsNullOrWhiteSpace(text)) Engine.guiTexts.Add(text); }
 	}
 
 	public static class RenderSettings
