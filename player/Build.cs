@@ -86,5 +86,25 @@ namespace Player
 			foreach (AnimationClip clip in clips) animation.AddClip(clip, clip.name);
 			return animation;
 		}
+
+		/// <summary>The PopUp (inactive until shown) that calls back the scripts object: bg, bg2 (child 1, whose height the OK button takes), message, Yes, No, Later.</summary>
+		public static PopUp PopUp(GameObject parent, GameObject scripts)
+		{
+			GameObject go = Obj("PopUp", parent);
+			PopUp popUp = go.AddComponent<PopUp>();
+			Audio(go);
+			popUp.scripts = scripts;
+			popUp.onShow = Assets.Sound("popup", 0.5f);
+			popUp.click = Assets.Sound("click", 0.2f);
+			popUp.bg = Sprite("bg", go, "popup bg").gameObject;
+			popUp.bg2 = Sprite("bg2", go, "popup bg2").gameObject;
+			popUp.bg2.transform.localPosition = new Vector3(0, -122);
+			popUp.messageLabel = Label("Message", go);
+			popUp.yesButton = Button("Yes", go, popUp, "YesButton", "OK").transform;
+			popUp.noButton = Button("No", go, popUp, "NoButton", "NO").transform;
+			popUp.laterButton = Button("Later", go, popUp, "LaterButton", "LATER").transform;
+			go.SetActive(false);
+			return popUp;
+		}
 	}
 }

@@ -94,7 +94,7 @@ namespace Player
 			Player.Build.Button("UpArrow", ui.gameObject, select, "_upArrow");
 			Player.Build.Button("DownArrow", ui.gameObject, select, "_downArrow");
 
-			dealer.popUp = MakePopUp(uiCamera, scripts);
+			dealer.popUp = Player.Build.PopUp(uiCamera, scripts);
 		}
 
 		static Animator Animated(GameObject go, string clip)
@@ -128,26 +128,6 @@ namespace Player
 			UI2DSprite bar = Player.Build.Sprite(name, parent, "bar");
 			Player.Build.Sprite("Full", bar.gameObject, "bar").width = 220;
 			return bar.gameObject.AddComponent<ProgressBar>();
-		}
-
-		/// <summary>The PopUp (inactive until shown): bg, bg2 (child 1, whose height the OK button takes), message, Yes, No, Later.</summary>
-		static PopUp MakePopUp(GameObject parent, GameObject scripts)
-		{
-			GameObject go = Player.Build.Obj("PopUp", parent);
-			PopUp popUp = go.AddComponent<PopUp>();
-			Player.Build.Audio(go);
-			popUp.scripts = scripts;
-			popUp.onShow = Assets.Sound("popup", 0.5f);
-			popUp.click = Assets.Sound("click", 0.2f);
-			popUp.bg = Player.Build.Sprite("bg", go, "popup bg").gameObject;
-			popUp.bg2 = Player.Build.Sprite("bg2", go, "popup bg2").gameObject;
-			popUp.bg2.transform.localPosition = new Vector3(0, -122);
-			popUp.messageLabel = Player.Build.Label("Message", go);
-			popUp.yesButton = Player.Build.Button("Yes", go, popUp, "YesButton", "OK").transform;
-			popUp.noButton = Player.Build.Button("No", go, popUp, "NoButton", "NO").transform;
-			popUp.laterButton = Player.Build.Button("Later", go, popUp, "LaterButton", "LATER").transform;
-			go.SetActive(false);
-			return popUp;
 		}
 	}
 }

@@ -74,7 +74,8 @@ namespace Player
 			black.gameObject.AddComponent<TweenAlpha>().enabled = false;
 			garage.black = black.gameObject;
 
-			garage.popUp = PopUp(uiCamera, scripts);
+			garage.popUp = Player.Build.PopUp(uiCamera, scripts);
+			garage.popUp.gameObject.AddComponent<SoundHandler>();
 		}
 
 		/// <summary>
@@ -204,27 +205,6 @@ namespace Player
 				swatch.AddComponent<ColorClicked>();
 			}
 			return colors;
-		}
-
-		/// <summary>The PopUp (inactive until shown): bg, bg2 (child 1, whose height the OK button takes), message, Yes, No, Later.</summary>
-		static PopUp PopUp(GameObject parent, GameObject scripts)
-		{
-			GameObject go = Player.Build.Obj("PopUp", parent);
-			PopUp popUp = go.AddComponent<PopUp>();
-			Player.Build.Audio(go);
-			go.AddComponent<SoundHandler>();
-			popUp.scripts = scripts;
-			popUp.onShow = Assets.Sound("popup", 0.5f);
-			popUp.click = Assets.Sound("click", 0.2f);
-			popUp.bg = Player.Build.Sprite("bg", go, "popup bg").gameObject;
-			popUp.bg2 = Player.Build.Sprite("bg2", go, "popup bg2").gameObject;
-			popUp.bg2.transform.localPosition = new Vector3(0, -122);
-			popUp.messageLabel = Player.Build.Label("Message", go);
-			popUp.yesButton = Player.Build.Button("Yes", go, popUp, "YesButton", "OK").transform;
-			popUp.noButton = Player.Build.Button("No", go, popUp, "NoButton", "NO").transform;
-			popUp.laterButton = Player.Build.Button("Later", go, popUp, "LaterButton", "LATER").transform;
-			go.SetActive(false);
-			return popUp;
 		}
 	}
 }

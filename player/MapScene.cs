@@ -65,7 +65,7 @@ namespace Player
 			}
 			city.logos = B.Obj("Logos", all);
 			city.opponentDetails = Details(all, city);
-			city.popUp = Popup(ui, scripts);
+			city.popUp = B.PopUp(ui, scripts);
 			city.secondaryCameraObj = Transition(city);
 			city.loadingManager = Loading();
 		}
@@ -118,25 +118,6 @@ namespace Player
 			city.raceButton = B.Button("RACE", inner, city, "DoRace", "RACE");
 			details.raceButton = city.raceButton.gameObject;
 			return details;
-		}
-
-		/// <summary>PopUp: child 1 gives the y of a lone OK button.</summary>
-		static PopUp Popup(GameObject parent, GameObject scripts)
-		{
-			PopUp popUp = B.Add<PopUp>("PopUp", parent);
-			GameObject go = popUp.gameObject;
-			B.Audio(go);
-			popUp.scripts = scripts;
-			popUp.bg = B.Add<UIWidget>("Bg", go).gameObject;
-			popUp.bg2 = B.Add<UIWidget>("Bg2", go, 0, -122).gameObject;
-			popUp.messageLabel = B.Label("Message", go);
-			popUp.yesButton = B.Button("Yes", go, popUp, "YesButton", "YES").transform;
-			popUp.noButton = B.Button("No", go, popUp, "NoButton", "NO").transform;
-			popUp.laterButton = B.Button("Later", go, popUp, "LaterButton", "LATER").transform;
-			popUp.onShow = Assets.Sound("popup");
-			popUp.click = Assets.Sound("click");
-			B.Inactive(go);
-			return popUp;
 		}
 
 		/// <summary>
