@@ -421,7 +421,6 @@ public class CitySelect:MonoBehaviour
    			Debug.Log("it has already begin");
    			return;
    		}
-   		movedFromThisScene=true;
    		S.ChangeScreen(S.screens.Shop);
    }
    #region refill

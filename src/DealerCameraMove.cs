@@ -24,6 +24,10 @@ public class DealerCameraMove : MonoBehaviour {
 	float timeClicked;
 	Vector3 posClicked;
 
+	void Awake () {
+		popUpIsOn = interfaceHidden = false;
+	}
+
 	// Use this for initialization
 	void Start () {
 		theCamera = transform.GetChild(0);

@@ -71,10 +71,6 @@ public class Garage : MonoBehaviour {
 
 	void Start(){
 
-		SetCurrentParts();
-		currentCarColor = (int)S.getCarProperty(S.car.carColor);
-		currentBrakeColor = (int)S.getCarProperty(S.car.brakeColor);
-		currentWheelColor = (int)S.getCarProperty(S.car.wheelColor);
 		// Deferred by 0.1 s so that the other components' Awake and Start have run before the car
 		// is built.
 		Invoke("ChangeCarObject", 0.1f);
@@ -357,9 +353,9 @@ public class Garage : MonoBehaviour {
 		if(currentCategName=="WEIGHT")
 			dialog="ARE YOU SURE YOU WANT LIGHTEN THE CAR FOR [ffb400]";
 		dialog+=price+"[-] COINS?";
-		// Equal current and potential values mean the purchase changes no stats, for example after
-		// buying a sticker.
-		if(PerformanceBar._currentPerformance==PerformanceBar._potentialPerformance){
+		// Equal current and potential values mean the purchase changes no stats; a sticker never
+		// changes them.
+		if(PerformanceBar._currentPerformance==PerformanceBar._potentialPerformance || currentCategName=="STICKERS"){
 			dialog+="\nIT WILL NOT INCREASE PERFORMANCE.";
 		}
 		else if(PerformanceBar._currentPerformance>PerformanceBar._potentialPerformance){
@@ -436,6 +432,11 @@ public class Garage : MonoBehaviour {
 	}
 
 	void ChangeCarObject(){
+		// The car shown brings its own parts and colours.
+		SetCurrentParts();
+		currentCarColor = (int)S.getCarProperty(S.car.carColor);
+		currentBrakeColor = (int)S.getCarProperty(S.car.brakeColor);
+		currentWheelColor = (int)S.getCarProperty(S.car.wheelColor);
 		car.ChangeCar();
 		categories.Initialize();
 		// Power is recomputed and stored for the new car before the bars are drawn from 0.

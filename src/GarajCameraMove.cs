@@ -40,6 +40,10 @@ public class GarajCameraMove : MonoBehaviour {
 
 	};
 
+	void Awake(){
+		dropDownIsOn = popUpIsOn = interfaceHidden = false;
+	}
+
 	void Start(){
 		theCamera = transform.GetChild(0);
 		initialCameraZ = theCamera.localPosition.z;

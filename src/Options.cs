@@ -103,6 +103,7 @@ public class Options : MonoBehaviour
 	{
 		Debug.Log("ConfirmReset");
 		S.ResetToDefault();
+		UpdateToggles();
 	}
 
 	

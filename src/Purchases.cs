@@ -103,7 +103,7 @@ public class Purchases : MonoBehaviour {
 					return;
 				}
 				
-				garage.ShowBuyDialog(GetPrice(Garage.currentSticker), "ConfirmBuyPart");
+				garage.ShowBuyDialog(GetPrice(Variables.currentSticker()+Garage.currentSticker), "ConfirmBuyPart");
 				break;
 			
 			
@@ -192,7 +192,7 @@ public class Purchases : MonoBehaviour {
 	}
 	
 	public void BuyStickers(){
-		if(BuySomething(GetPrice(Garage.currentSticker))){
+		if(BuySomething(GetPrice(Variables.currentSticker()+Garage.currentSticker))){
 			SetPartArray(S.car.sticker, Garage.currentSticker);
 		}
 	}

@@ -152,8 +152,7 @@ public class S: MonoBehaviour
 			return temp;
 		}
 
-		// Gas is written by the getter but never read back here, so it keeps its current value.
-		// Every other key must be present with the exact boxed type, or the cast throws.
+		// Every key must be present with the exact boxed type, or the cast throws.
 		set
 		{
 			currentLevel=(int)value["currentLevel"];
@@ -165,6 +164,7 @@ public class S: MonoBehaviour
 			neverAskAgain=(bool)value["neverAskAgain"];
 			hasBoughtSomething=(bool)value["hasBoughtSomething"];
 			money=(int)value["money"];
+			gas=(int)value["gas"];
 			selectedCar=(int)value["selectedCar"];
 			introPoint=(int)value["introPoint"];
 			unlockedCars=(int)value["unlockedCars"];
@@ -331,13 +331,13 @@ public class S: MonoBehaviour
 		currentGear=_currentGear;
 		
 		// Thresholds are checked in order, so the last match wins. -30 gives 2, -10 gives 3 and 5
-		// gives 4. Exactly -50 matches none of them and leaves the previous value.
+		// gives 4. Exactly -50 gives 2.
 		if(rpmDifference<-50)
 		{
 			gearChanged[currentGear]=1;
 			HudHandler.lastLabel=0;
 		}
-		if(rpmDifference>-50)
+		if(rpmDifference>=-50)
 		{
 			gearChanged[currentGear]=2;
 			HudHandler.lastLabel=1;	

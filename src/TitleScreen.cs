@@ -81,6 +81,7 @@ public class TitleScreen : MonoBehaviour
 		toGive = Variables.bonusForReplay[numberOfDays];
 		
 		S.money += toGive;
+		S.Save();
 		
 		return numberOfDays;
 	}
@@ -191,8 +192,8 @@ public class TitleScreen : MonoBehaviour
 
 	void Exit()
 	{
-		// Escape is ignored until the buttons have come in.
-		if (!started)
+		// Escape is ignored until the buttons have come in, but for closing the bonus panel.
+		if (!started && !bonusPannel.gameObject.activeInHierarchy)
 			return;
 		
 		// Escape closes the topmost layer first: bonus, then popup, then options; only then asks

@@ -131,6 +131,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AStickerCostsItsListedPriceAndASwitchedCarPricesWithItsOwnParts()
+		{
+			Session s = Open(20000, 2, 1);
+			Assert.Contains("label Item5: 67", s.Run("tap Item5", "wait 3", "show"));
+			string shown = s.Run("tap PartList/Item5", "wait 1", "tap BUY", "wait 1", "show");
+			Assert.Contains("STICKERS FOR [ffb400]67[-] COINS? / IT WILL NOT INCREASE PERFORMANCE.", shown);
+			Assert.Contains("label Cash: 19,933", s.Run("tap Yes", "wait 1", "show"));
+
+			s.Run("tap Cars", "tap Ride#1", "wait 2", "tap Item3", "wait 3", "tap PartList/Item2", "wait 1");
+			Assert.Contains("VENT FOR [ffb400]250[-] COINS? / IT WILL INCREASE PERFORMANCE FROM [1df800]131[-] TO [ffb400]132[-].", s.Run("tap BUY", "wait 1", "show"));
+			Assert.Equal(0, s.Runner.Exceptions);
+		}
+
+		[Fact]
 		public void GetPriceRisesThirteenPercentPerCar()
 		{
 			new Session();

@@ -135,7 +135,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void GasIsFreeUntilWorld1IsFinished()
+		public void GasIsFreeUntilWorld1IsFinishedThenKeptAndTheShopLocksNothing()
 		{
 			Session s = OpenMap();
 			S.gas = 0;
@@ -151,15 +151,16 @@ namespace Game.Tests
 			s.Run("tap Level1", "tap Level1", "wait 1");
 			Assert.Equal(1, S.gas);
 
-			s = OpenMap(() => { FinishWorld1(); S.money = 9999; });
-			S.gas = 0;
-			Reopen(s);
+			s = OpenMap(() => { FinishWorld1(); S.money = 9999; S.gas = 0; });
 			string poor = s.Run("tap Level1", "tap RACE", "wait 1", "tap Yes", "wait 1", "tap Yes", "wait 1.5", "show");
 			Assert.Contains("label Message: YOU DON'T HAVE ENOUGH COINS", poor);
 			Assert.Contains("label Label: SHOP", poor);
 			Assert.Equal(9999, S.money);
 			Assert.DoesNotContain("scene", s.Run("tap Yes", "wait 1"));
 			Assert.Equal("CitySelect-final", Engine.Scene);
+			Assert.Contains("scene Garage-final", s.Run("tap GARAGE", "wait 1"));
+			s = s.Restart();
+			Assert.Equal(0, S.gas);
 		}
 
 		[Fact]

@@ -216,7 +216,7 @@ namespace Game.Tests
 
 		[Theory]
 		[InlineData(-51, 1)]
-		[InlineData(-49, 2)]
+		[InlineData(-50, 2)]
 		[InlineData(-15, 2)]
 		[InlineData(-14, 3)]
 		[InlineData(0, 3)]
@@ -227,8 +227,6 @@ namespace Game.Tests
 			S.SetGearsChanged(rpmDifference, 2);
 			Assert.Equal(grade, S.gearChanged[2]);
 			Assert.Equal(grade - 1, HudHandler.lastLabel);
-			S.SetGearsChanged(-50, 2);
-			Assert.Equal(grade, S.gearChanged[2]);
 		}
 
 		[Fact]

@@ -92,6 +92,7 @@ namespace Game.Tests
 			Assert.Contains("open panel BonusPanel", shown);
 			for (int day = 1; day <= 5; day++) Assert.Contains("label Day: DAY#" + day, shown);
 			Assert.Equal(26500 + 1100, S.money);
+			Assert.Equal(26500 + 1100, PlayerPrefs.GetInt("money"));
 
 			Assert.DoesNotContain("open panel BonusPanel", s.Run("tap Close", "wait 1", "show"));
 			Assert.Equal(-277, GameObject.Find("Play").transform.localPosition.y);
