@@ -205,9 +205,8 @@ namespace Player
 
 			GameObject pause = B.Inactive(B.Obj("PauseMenu", go));
 			input.pauseMenu = pause.AddComponent<PauseMenu>();
+			// RESUME alone: while paused InputChecker sends every click to PauseBtn, and no screen changes with time stopped.
 			Caption(Pad("Resume", pause, null, 0, 1), "RESUME");
-			Caption(Pad("Garage", pause, null, -3, -1), "GARAGE");
-			Caption(Pad("Map", pause, null, 3, -1), "MAP");
 
 			game.results = Results(go);
 			GameObject accel = B.Obj("AccelSound", go);

@@ -123,6 +123,8 @@ namespace Player
 			if (box != null && camera != null)
 			{
 				Vector3 point = camera.WorldToScreenPoint(target.transform.position);
+				Engine.SetMouse(point, false); // the pointer comes to the point a frame before it presses
+				Frames(1);
 				Engine.SetMouse(point, true);
 				Frames(1);
 				Engine.SetMouse(point, false);
@@ -156,6 +158,8 @@ namespace Player
 				return;
 			}
 			Vector3 from = new Vector3(v[0], v[1]), to = new Vector3(v[2], v[3]);
+			Engine.SetMouse(from, false); // the pointer comes to the start a frame before it presses
+			Frames(1);
 			Engine.SetMouse(from, true);
 			Frames(1);
 			for (int i = 1; i <= 6; i++)
@@ -167,7 +171,10 @@ namespace Player
 			Frames(1);
 		}
 
-		/// <summary>The scene, the texts of active labels, text meshes and GUI, and the open panels and popups.</summary>
+		/// <summary>
+		/// The scene, the texts of active labels, text meshes and GUI, the open panels and popups, the sounds playing,
+		/// and in the dealer and the garage the view's angle and the car's colours.
+		/// </summary>
 		void Show()
 		{
 			output.WriteLine("== " + Engine.Scene);
@@ -181,8 +188,26 @@ namespace Player
 				if (list != null && list.isOpen) output.WriteLine("open list " + o.name + ": " + string.Join(", ", list.items));
 				if (o.GetComponent<UIPanel>() != null && o.transform.parent != null && Visible(o)) output.WriteLine("open panel " + o.name);
 				if (o.GetComponent<PopUp>() != null || o.GetComponent<TSPop>() != null) output.WriteLine("open popup " + o.name);
+				if (o.GetComponent<DealerCameraMove>() != null || o.GetComponent<GarajCameraMove>() != null)
+					output.WriteLine(string.Format(CultureInfo.InvariantCulture, "view: tilt {0:0.0}, turn {1:0.0}", o.transform.eulerAngles.x, o.transform.eulerAngles.y));
+				CarBuild car = o.name == "_Car" ? o.GetComponent<CarBuild>() : null;
+				if (car != null && car.bodyIn.childCount > 0)
+				{
+					Transform wheel = car.wheelContainers[0];
+					output.WriteLine("colour body: " + Hex(car.bodyIn.GetChild(0).GetChild(0).renderer.sharedMaterials[0].color));
+					output.WriteLine("colour brakes: " + Hex(wheel.GetChild(1).GetChild(0).renderer.sharedMaterial.color));
+					if (wheel.GetChild(0).childCount > 1) output.WriteLine("colour wheels: " + Hex(wheel.GetChild(0).GetChild(1).renderer.sharedMaterial.color));
+				}
+				foreach (AudioSource sound in o.GetComponents<AudioSource>().Where(a => a.isPlaying))
+					output.WriteLine("sound " + o.name + ": " + sound.clip.name + (sound.mute ? ", muted" : "")
+						+ (sound.pitch != 1 ? ", pitch " + sound.pitch.ToString("0.00", CultureInfo.InvariantCulture) : ""));
 			}
 			foreach (string text in Engine.GuiTexts) output.WriteLine("gui: " + text.Trim().Replace("\n", " / "));
+		}
+
+		static string Hex(Color c)
+		{
+			return "#" + string.Concat(new[] { c.r, c.g, c.b }.Select(v => Mathf.RoundToInt(v * 255).ToString("X2")));
 		}
 	}
 }

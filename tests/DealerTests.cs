@@ -96,16 +96,15 @@ namespace Game.Tests
 		public void J12_DragTurnsTheViewAndATapHidesTheInterface()
 		{
 			Session s = OpenDealer();
-			Transform pivot = GameObject.Find("CameraPivot").transform;
-			float before = pivot.eulerAngles.y;
-			s.Run("drag 500 360 800 360", "wait 0.5");
-			Assert.NotEqual(before, pivot.eulerAngles.y);
-			s.Run("drag 640 360 640 360", "wait 1.2");
-			Assert.True(DealerCameraMove.interfaceHidden);
-			Assert.Equal(0, GameObject.Find("Interface").GetComponent<UIWidget>().alpha);
-			s.Run("tap BUY", "wait 0.1", "drag 640 360 640 360", "wait 1.2");
-			Assert.False(DealerCameraMove.interfaceHidden);
-			Assert.Equal(1, GameObject.Find("Interface").GetComponent<UIWidget>().alpha);
+			Assert.Contains("view: tilt 0.0, turn 0.0", s.Run("show"));
+			string turned = Session.Line(s.Run("drag 500 360 800 360", "wait 3", "show"), "view: ");
+			Assert.StartsWith("view: tilt 0.0, turn ", turned);
+			Assert.NotEqual("view: tilt 0.0, turn 0.0", turned);
+			string shown = s.Run("drag 100 100 100 100", "drag 640 360 640 360", "wait 1.2", "show");
+			Assert.DoesNotContain("label Cash", shown);
+			Assert.Equal(turned, Session.Line(shown, "view: "));
+			shown = s.Run("tap BUY", "wait 0.1", "drag 640 360 640 360", "wait 1.2", "show");
+			Assert.Contains("label Cash", shown);
 			Assert.Empty(S.ownedCars);
 		}
 

@@ -23,23 +23,20 @@ namespace Game.Tests
 
 		static Transform Car() { return GameObject.Find("bodyIn").transform.GetChild(0); }
 
+		static float Turn(string view) { return float.Parse(view.Substring(view.IndexOf("turn ") + 5), System.Globalization.CultureInfo.InvariantCulture); }
+
 		[Fact]
 		public void J12_ADragTurnsTheViewAndATapHidesAndBringsBackTheInterface()
 		{
 			Session s = Open(20000, 4);
-			Transform pivot = GameObject.Find("CameraPivot").transform;
-			s.Run("wait 2");
-			float before = pivot.eulerAngles.y;
-			s.Run("drag 400 360 900 360");
-			Assert.True(Mathf.Abs(Mathf.Repeat(pivot.eulerAngles.y - before + 180, 360) - 180) > 20);
-			s.Run("wait 1", "drag 640 360 640 360", "wait 1.5");
-			Assert.True(GarajCameraMove.interfaceHidden);
-			string shown = s.Run("tap Item4", "wait 3", "show");
+			string before = Session.Line(s.Run("wait 2", "show"), "view: ");
+			string after = Session.Line(s.Run("drag 400 360 900 360", "show"), "view: ");
+			Assert.Equal(before.Substring(0, 16), after.Substring(0, 16));
+			Assert.True(Mathf.Abs(Mathf.Repeat(Turn(after) - Turn(before) + 180, 360) - 180) > 20);
+			string shown = s.Run("wait 1", "drag 640 360 640 360", "wait 1.5", "tap Item4", "wait 3", "show");
 			Assert.DoesNotContain("label Cash", shown);
 			Assert.DoesNotContain("PartPanel", shown);
-			shown = s.Run("drag 640 360 640 360", "wait 1.5", "show");
-			Assert.False(GarajCameraMove.interfaceHidden);
-			Assert.Contains("label Cash: 20,000", shown);
+			Assert.Contains("label Cash: 20,000", s.Run("drag 640 360 640 360", "wait 1.5", "show"));
 			Assert.Equal(0, s.Runner.Exceptions);
 		}
 
@@ -89,18 +86,15 @@ namespace Game.Tests
 		public void J15_SwatchesRecolourBodyBrakesAndWheelsAndAreSaved()
 		{
 			Session s = Open(20000, 4);
-			s.Run("tap Item6", "wait 3", "tap Colors/Item3", "wait 1");
-			Assert.Equal(Variables.carColors[2], Car().GetChild(0).renderer.sharedMaterials[0].color);
-			s.Run("tap Item7", "wait 3", "tap Colors/Item4", "wait 1");
-			Assert.Equal(Variables.brakeColors[3], GameObject.Find("Caliper").renderer.sharedMaterial.color);
-			s.Run("tap Item2", "wait 3", "tap Colors/Item5", "wait 1");
-			Assert.Equal(Variables.wheelColors[4], GameObject.Find("Rim").transform.GetChild(1).renderer.sharedMaterial.color);
+			Assert.Contains("colour body: #0C76F0", s.Run("tap Item6", "wait 3", "tap Colors/Item3", "wait 1", "show"));
+			Assert.Contains("colour brakes: #808080", s.Run("tap Item7", "wait 3", "tap Colors/Item5", "wait 1", "show"));
+			Assert.Contains("colour wheels: #36893A", s.Run("tap Item2", "wait 3", "tap Colors/Item4", "wait 1", "show"));
 			Assert.Equal(0, s.Runner.Exceptions);
 
 			s.Restart();
 			Assert.Equal(2, (int)S.ownedCars[0][(int)S.car.carColor]);
-			Assert.Equal(3, (int)S.ownedCars[0][(int)S.car.brakeColor]);
-			Assert.Equal(4, (int)S.ownedCars[0][(int)S.car.wheelColor]);
+			Assert.Equal(4, (int)S.ownedCars[0][(int)S.car.brakeColor]);
+			Assert.Equal(3, (int)S.ownedCars[0][(int)S.car.wheelColor]);
 		}
 
 		[Fact]

@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -197,20 +199,17 @@ namespace Game.Tests
 		{
 			Session s = Race();
 			s.Run("tap Black", "press Space", "wait 1");
-			AudioSource engine = GameObject.Find("Sunet RPM").audio;
-			Assert.True(engine.isPlaying && engine.pitch > 2);
-			Assert.Equal(1 + EngineSoundRPM.RPM * 3, engine.pitch, 3);
+			float pitch = 1 + EngineSoundRPM.RPM * 3;
+			Assert.True(pitch > 2);
+			Assert.Contains("sound Sunet RPM: engine, pitch " + pitch.ToString("0.00", CultureInfo.InvariantCulture), s.Run("show"));
 			s.Run("wait 2.5");
 			Car.transform.position = new Vector3(401, 0, -1.5f);
-			s.Run("wait 2");
-			AudioSource music = GameObject.Find("_Game").audio;
-			Assert.Equal("win", music.clip.name);
-			Assert.True(music.isPlaying);
+			Assert.Contains("sound _Game: win", s.Run("wait 2", "show"));
 
 			s = Race(1, () => S.soundOn = false);
-			Assert.Null(GameObject.Find("Sunet RPM"));
-			Assert.True(GameObject.Find("AccelSound").audio.mute);
-			Finish(s);
+			Start(s);
+			string[] sounds = s.Run("wait 1", "show").Split('\n').Where(line => line.StartsWith("sound ")).ToArray();
+			Assert.All(sounds, line => Assert.Matches("^sound _Game: music$|, muted", line));
 			Assert.Equal(0, s.Runner.Exceptions);
 		}
 

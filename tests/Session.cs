@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Player;
 using UnityEngine;
@@ -41,6 +42,9 @@ namespace Game.Tests
 			read = all.Length;
 			return added;
 		}
+
+		/// <summary>The one line of what was printed that starts so.</summary>
+		public static string Line(string shown, string start) { return shown.Split('\n').Single(line => line.StartsWith(start)).Trim(); }
 
 		/// <summary>Everything printed since the start.</summary>
 		public string All { get { return output.ToString(); } }

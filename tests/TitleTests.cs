@@ -134,14 +134,13 @@ namespace Game.Tests
 		public void J8_MusicPlaysFromTheStartAndMusicOffMutesIt()
 		{
 			Session s = new Session();
-			Assert.True(Music().isPlaying);
-			Assert.Equal("music", Music().clip.name);
-			Assert.False(Music().mute);
-			s.Run("tap Options", "tap MusicToggle");
-			Assert.True(Music().mute);
-			s.Run("tap MusicToggle");
-			Assert.False(Music().mute);
-			Assert.True(Music().isPlaying);
+			string shown = s.Run("show");
+			Assert.Contains("sound _Game: music", shown);
+			Assert.DoesNotContain("muted", shown);
+			Assert.Contains("sound _Game: music, muted", s.Run("tap Options", "tap MusicToggle", "show"));
+			shown = s.Run("tap MusicToggle", "show");
+			Assert.Contains("sound _Game: music", shown);
+			Assert.DoesNotContain("muted", shown);
 
 			// Sounds are muted as their objects wake; the music is toned down on the way out.
 			s.Run("tap SoundToggle");
