@@ -156,10 +156,10 @@ public class CameraFollowSharp : MonoBehaviour {
 		}
 #endregion
 
-		// Past the target, the camera aims at the finish again from where it stands now.
+		// Past the target, the camera turns toward its end rotation and heads for the finish again from where it stands now.
 		if(ratio > 1){
 			ratio = 0;
-			SetRotationTarget(endPos);
+			SetRotationTarget(endRot);
 			SetPositionTarget(initialDestination);
 			if(totalDistance <= 0){ //avoid dividing by 0 or a negative distance
 				totalDistance = 10f;
@@ -215,7 +215,7 @@ public class CameraFollowSharp : MonoBehaviour {
 		infos.Add("onUpdate", "UpdateOffset");
 		infos.Add("easetype", iTween.EaseType.linear);
 		infos.Add("from", XOffset + target.GetComponent<Car>().speed * 0.08f);
-		infos.Add("to", 0);
+		infos.Add("to", 0f);
 		iTween.ValueTo(gameObject, infos);
 	}
 	

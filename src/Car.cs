@@ -215,7 +215,7 @@ public class Car : MonoBehaviour {
 		if(!started)
 			return false;
 		
-		if(nitroFuel < 0)
+		if(nitroFuel <= 0)
 		{
 			nitroFuel=0;
 			NitroOff();

@@ -72,7 +72,7 @@ public class CitySelect:MonoBehaviour
    			S.ownedCars.Add((ArrayList)Variables.cars[S.selectedCar].Clone());
    		
    		S.currentScreen=S.screens.CitySelect;
-		moneyLabel.text=S.money.ToString("###,###,###");
+		moneyLabel.text=S.money.ToString("###,###,##0");
 		
 		crewLabels=new UnityEngine.Sprite[6];
 		crewLabels=Resources.LoadAll<UnityEngine.Sprite>("crew badges");
@@ -465,7 +465,7 @@ public class CitySelect:MonoBehaviour
    }
    void UpdateMoneyAndGas()
    {
-   		moneyLabel.text=S.money.ToString("###,###,###");
+   		moneyLabel.text=S.money.ToString("###,###,##0");
    		gasManager.Initialize();
    		// Money and gas are saved together straight after the change.
    		S.Save();

@@ -104,7 +104,7 @@ public class Dealer : MonoBehaviour {
 
 		cameraPivot.GetComponent<DealerCameraMove>().enabled = false;
 
-		float dif = Mathf.Abs( cameraPivot.eulerAngles.x - lastKnownPos.x);
+		float dif = Vector3.Distance( cameraPivot.eulerAngles, lastKnownPos);
 
 		// If the camera is already at its resting angle, start the transition now; otherwise
 		// rotate back first and continue in Reversed.

@@ -92,8 +92,7 @@ public class DealerGUIHandler : MonoBehaviour
 			}
 		}
 		
-		// With this format a balance of 0 shows as an empty string, not "0".
-		cash.text = S.money.ToString("###,###,###");
+		cash.text = S.money.ToString("###,###,##0");
 		
 		//Car Properties
 		if (isOwned)

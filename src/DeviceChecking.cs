@@ -98,7 +98,6 @@ public class DeviceChecking : MonoBehaviour
         else
             ok = false;
 
-        ok = true;
         return (ok);
     }
 

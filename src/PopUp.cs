@@ -23,6 +23,8 @@ public class PopUp : MonoBehaviour
 	
 	private string message;
 	private string yesLabel;
+	private string nextYesFunction;
+	private string nextNoFunction;
 	private bool rememberToReAppear = false;
 	
 	private bool freeCoins = false;
@@ -32,18 +34,17 @@ public class PopUp : MonoBehaviour
 	
 	public void Show(string _message, string _yesFunction =" ", string _noFunction =" ", string _yesLabel =" ")
 	{
-		freeCoins = false;
-		
-		
 		if(gameObject.activeInHierarchy)
 		{
 			message = _message;
-			yesFunction = _yesFunction;
-			noFunction = _noFunction;
+			nextYesFunction = _yesFunction;
+			nextNoFunction = _noFunction;
 			yesLabel = _yesLabel;
 			rememberToReAppear = true;
 			return;
 		}
+		
+		freeCoins = false;
 		
 		Garage.offer1Available = true;
 		Garage.offer2Available = true;
@@ -231,7 +232,7 @@ public class PopUp : MonoBehaviour
 		if(rememberToReAppear)
 		{
 			rememberToReAppear = false;
-			Show(message, yesFunction, noFunction, yesLabel);
+			Show(message, nextYesFunction, nextNoFunction, yesLabel);
 		}
 	}
 	

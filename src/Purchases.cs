@@ -354,8 +354,7 @@ public class Purchases : MonoBehaviour {
 	
 	//finnaly update the GUI
 	public void UpdateMoneyGUI(){
-		// With this format a balance of 0 shows as an empty string.
-		cashLabel.text = S.money.ToString("###,###,###");
+		cashLabel.text = S.money.ToString("###,###,##0");
 	}
 	
 	/// <summary>
@@ -394,8 +393,8 @@ public class Purchases : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// With wantingToBuy set, that part counts as owned, so the bar can preview the power after
-	/// buying.
+	/// With wantingToBuy set, the part shown counts as owned, so the bar can preview the power after
+	/// buying; every other part counts as fitted.
 	/// </summary>
 	public float UpdatePower(S.car wantingToBuy = 0){
 		ArrayList arrayOfCarProperties = (ArrayList)S.getCarProperty();
@@ -427,23 +426,23 @@ public class Purchases : MonoBehaviour {
 		
 		byte[] aux = (byte[])arrayOfCarProperties[14];
 		if( aux[0] > 0 || wantingToBuy == S.car.shark){
-			power += CalculatePower(S.car.shark);
+			power += wantingToBuy == S.car.shark ? CalculatePower(S.car.shark) : sharkPrices[aux[0]] * powerToPriceRatio;
 		}
 		
 		aux = (byte[])arrayOfCarProperties[13];
 		if(aux[0] > 0 || wantingToBuy == S.car.vent){
-			power += CalculatePower(S.car.vent);
+			power += wantingToBuy == S.car.vent ? CalculatePower(S.car.vent) : ventPrices[aux[0]] * powerToPriceRatio;
 		}
 		
 		aux = (byte[])arrayOfCarProperties[12];
 		if(aux[0] > 0 || wantingToBuy == S.car.spoiler){
-			power += CalculatePower(S.car.spoiler);
+			power += wantingToBuy == S.car.spoiler ? CalculatePower(S.car.spoiler) : spoilerPrices[aux[0]] * powerToPriceRatio;
 		}
 		
 		aux = (byte[])arrayOfCarProperties[10];
 		
-		// Wheels always add power, using the wheel shown now and not what is owned.
-		power += CalculatePower(S.car.jante);
+		// Wheels always add power: the wheel shown when it is the one to buy, else the fitted one.
+		power += wantingToBuy == S.car.jante ? CalculatePower(S.car.jante) : wheelPrices[aux[0]-1] * powerToPriceRatio;
 		
 		return power;
 	}

@@ -12,8 +12,8 @@ public class ReplayBonusManager {
 	}
 	
 	/// <summary>
-	/// It returns -1 the first time; with a gap of exactly one whole day, the count goes up and the
-	/// time is saved again.
+	/// It returns -1 the first time; when the last counted start was yesterday, the count goes up
+	/// and the time is saved again.
 	/// </summary>
 	public static string GetTimeDifference() {
 		
@@ -33,8 +33,8 @@ public class ReplayBonusManager {
 		//and recover a DateTime from it
 		DateTime oldTime = DateTime.FromBinary(oldTimeBinary);
 		
-		//the difference between the t times
-		TimeSpan difference = currentTime.Subtract(oldTime);
+		//the difference between the two calendar days
+		TimeSpan difference = currentTime.Date.Subtract(oldTime.Date);
 		
 		
 		//load consecutive days
@@ -42,7 +42,7 @@ public class ReplayBonusManager {
 			ReplayBonusManager.consecutiveDays = PlayerPrefs.GetInt("consecutiveDays");
 		}
 		
-		// TimeSpan.Days truncates, so 23 hours gives 0 and 47 hours gives 1.
+		// Calendar days count, so yesterday at any hour gives 1 and the day before it 2.
 		if(difference.Days == 1){
 			Debug.Log("consecutive days");
 			ReplayBonusManager.consecutiveDays ++;

@@ -178,6 +178,9 @@ public class SaveData : MonoBehaviour {
 				case "System.Byte[]":
 	           		data[item.Key.ToString()] = PlayerPrefsX.GetByteArray( "dflt_" + item.Key.ToString());
 	           		break;
+				case "System.Collections.ArrayList[]":
+	           		data[item.Key.ToString()] = PlayerPrefsX.GetArrayLists( "dflt_" + item.Key.ToString());
+	           		break;
 				case "System.Collections.Generic.List"://gen list
 					
 					data[item.Key.ToString()] = new System.Collections.Generic.List<System.Collections.ArrayList>();

@@ -68,7 +68,7 @@ public class SpeedScroll : MonoBehaviour
 				Hashtable hash = new Hashtable();
 				hash.Add("time", 0.2f);
 				hash.Add("from", renderer10.material.GetTextureOffset("_MainTex").y);
-				double ceva = renderer10.material.GetTextureOffset("_MainTex").y + 0.1;
+				float ceva = renderer10.material.GetTextureOffset("_MainTex").y + 0.1f;
 				hash.Add("to", ceva);
 				hash.Add("onUpdate", "UpdateSecondDigit");
 				iTween.ValueTo(gameObject, hash);

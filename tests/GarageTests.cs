@@ -153,9 +153,10 @@ namespace Game.Tests
 		public void UpdatePowerCountsThePreviewedPartOnlyWhenAsked()
 		{
 			Open(20000, 4);
-			Garage.currentWheels = 4;
+			Garage.currentWheels = 6; // shown, while wheel 4 is fitted
 			Garage.currentSpoiler = 2;
 			Assert.Equal(1.7f + 720 * 0.00005f, Buy().UpdatePower(), 4);
+			Assert.Equal(1.7f + 820 * 0.00005f, Buy().UpdatePower(S.car.jante), 4);
 			Assert.Equal(1.7f + 720 * 0.00005f + 650 * 0.00005f, Buy().UpdatePower(S.car.spoiler), 4);
 			Assert.Equal(1.7f + 720 * 0.00005f + 1610 * 0.00005f, Buy().UpdatePower(S.car.engine), 4);
 		}

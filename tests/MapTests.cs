@@ -101,6 +101,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APopUpAskedForWhileOneIsOpenWaitsAndLeavesTheOpenOnesButtons()
+		{
+			Session s = OpenMap(() => { FinishWorld1(); S.money = 12000; S.gas = 0; });
+			s.Run("tap Level11", "wait 0.5", "tap RACE", "wait 1", "tap Yes", "wait 1");
+			Assert.Contains("label Message: ARE YOU SURE YOU WANT TO REFILL FOR 10.000 COINS?", s.Run("tap RACE", "show"));
+			Assert.Contains("label Message: YOU DON'T HAVE ANY GAS", s.Run("tap Yes", "wait 1", "show"));
+			Assert.Equal(5, S.gas);
+			Assert.Equal(2000, S.money);
+		}
+
+		[Fact]
 		public void LevelStatesFollowTheLevelsDone()
 		{
 			OpenMap(() => { S.levelsDone1[1] = S.levelsDone1[2] = 1; });

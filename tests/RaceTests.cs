@@ -86,6 +86,9 @@ namespace Game.Tests
 			Assert.InRange(Car.nitroFuel, 0.6f, 0.8f);
 			Assert.True(GameObject.Find("NitroNeedle").transform.localEulerAngles.z > 150);
 			Assert.DoesNotContain("NITRO ON", s.Run("release N", "show"));
+			Assert.True(GameObject.Find("Digit10").renderer.material.GetTextureOffset("_MainTex").y > 0);
+			s.Run("wait 2.2");
+			Assert.Equal(45.8f, GameObject.Find("Main Camera").camera.fieldOfView, 3); // back after the shift
 			Assert.Equal(0, s.Runner.Exceptions);
 		}
 
@@ -128,6 +131,7 @@ namespace Game.Tests
 			int money = S.money;
 			string won = Drive(s, 470);
 			Assert.Contains("text Title: YOU WON", won);
+			Assert.InRange(GameObject.Find("Main Camera").transform.eulerAngles.x, 5f, 5.5f); // turned toward its end rotation
 			Assert.Contains("text Bonus: 1300", won);
 			int pay = 0;
 			foreach (int grade in S.gearChanged) pay += grade == 2 ? 50 : grade == 3 ? 100 : 0;

@@ -161,6 +161,8 @@ namespace Game.Tests
 			Assert.Equal(":1", ReplayBonusManager.GetTimeDifference());
 			LastStartDaysAgo(1);
 			Assert.Equal("2", ReplayBonusManager.GetTimeDifference());
+			PlayerPrefs.SetString("sysString", DateTime.Today.AddTicks(-1).ToBinary().ToString()); // yesterday, under a day ago
+			Assert.Equal("3", ReplayBonusManager.GetTimeDifference());
 			LastStartDaysAgo(3);
 			Assert.Equal("0", ReplayBonusManager.GetTimeDifference());
 		}

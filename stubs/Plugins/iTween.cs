@@ -29,7 +29,12 @@ public class iTween : MonoBehaviour
 	public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, args, "scale", "to"); }
 	public static void PunchRotation(GameObject target, Hashtable args) { Launch(target, args, "punch", "rotation"); }
 	public static void FadeFrom(GameObject target, Hashtable args) { Launch(target, args, "fade", "from"); }
-	public static void ValueTo(GameObject target, Hashtable args) { Launch(target, args, "value", "to"); }
+	public static void ValueTo(GameObject target, Hashtable args)
+	{
+		// Like iTween, a value tween runs only between two values of the same type.
+		if (args["from"]?.GetType() != args["to"]?.GetType()) { Debug.LogError("iTween ValueTo: 'from' and 'to' differ in type"); return; }
+		Launch(target, args, "value", "to");
+	}
 
 	public static void MoveBy(GameObject target, Vector3 amount, float time)
 	{
