@@ -16,7 +16,7 @@ public class BotControl : Car {
 		difficulty = (10f - (float)Variables.GetLevelDetails(Variables.level.power))/ 10f;
 		GenerateVariations();
 		// The bot turns on nitro once it has passed this x position, which is between -40 and 0.
-		nitroPoint = UnityEngine.Random.Range(-40, 0);
+		nitroPoint = Random.Range(-40, 0);
 	}
 	
 	public void StartRace(){
@@ -54,9 +54,9 @@ public class BotControl : Car {
 		float low = hardest.x + (easyest.x - hardest.x) * difficulty; 
 		float high = hardest.y + (easyest.y - hardest.y) * difficulty; 
 		for(int i = 0; i < 9; i ++){
-			gearChangeVariation[i] = (int)UnityEngine.Random.Range(low, high);
+			gearChangeVariation[i] = (int)Random.Range(low, high);
 			
-			if(UnityEngine.Random.value > 0.75f){ //every 4th chance we will get a negative value
+			if(Random.value > 0.75f){ //every 4th chance we will get a negative value
 				gearChangeVariation[i] = -gearChangeVariation[i];
 			}
 			

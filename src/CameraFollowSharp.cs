@@ -81,7 +81,7 @@ public class CameraFollowSharp : MonoBehaviour {
 	public void StartCountDown(){ //when the camera reaches start we move back to player
 		_Game.gamePhase = 1;
 	
-		((Behaviour)black.GetComponent<Animation>()).enabled = false;
+		black.GetComponent<Animation>().enabled = false;
 		black.SetActive(false);
 		GetComponent<Animation>().Play("Dinamica Camera Cronometru");
 		hud.SetActive(true);
@@ -103,7 +103,7 @@ public class CameraFollowSharp : MonoBehaviour {
 	
 	public void SetRotationTarget( Vector3 theTarget ) //pun noua rotatie
 	{
-		initialRot = transform.transform.eulerAngles;
+		initialRot = transform.eulerAngles;
 		distanceRot = theTarget - initialRot;
 		
 		// Swings over 50 degrees come from euler angles wrapping around at 360, so that axis is
@@ -219,7 +219,7 @@ public class CameraFollowSharp : MonoBehaviour {
 		iTween.ValueTo(gameObject, infos);
 	}
 	
-	private void UpdateOffset(float veliu){
-		camera.fieldOfView = 45.8f - veliu;
+	private void UpdateOffset(float fovOffset){
+		camera.fieldOfView = 45.8f - fovOffset;
 	}
 }

@@ -81,7 +81,7 @@ public class CarMax : MonoBehaviour {
 		
 		currentGear = Mathf.Min(currentGear + 1, gears);
 		
-		int ant=RPM;
+		int previousRPM=RPM;
 		
 		// The new RPM is 40% of optRPM (332 with optRPM 830) minus 0.7 times the distance from
 		// optRPM, clamped at 0.
@@ -89,7 +89,7 @@ public class CarMax : MonoBehaviour {
 		RPM = Mathf.Max(RPM, 0);
 
 		
-		Debug.Log(name+" "+currentGear +" - "+ant+" "+RPM);
+		Debug.Log(name+" "+currentGear +" - "+previousRPM+" "+RPM);
 		
 	}
 
@@ -179,7 +179,7 @@ public class CarMax : MonoBehaviour {
 	private void CalculateAcceleration()
 	{
 		
-		float cur=((float)RPM)/((float)optRPM);
+		float cur=(float)RPM/optRPM;
 		
 		// Above optRPM the factor goes negative, so the engine slows down past the optimum.
 		if(cur>1)

@@ -85,13 +85,13 @@ public class CarMin : MonoBehaviour {
 			return;
 		
 		currentGear = Mathf.Min(currentGear + 1, gears);
-		int ant=RPM;
+		int previousRPM=RPM;
 		// At optRPM 830 a perfect shift lands on 332; each RPM of error takes off 0.7.
 		RPM = (int)(optRPM*0.4f - Mathf.Abs(RPM - optRPM) * 0.7f);
 		RPM = Mathf.Max(RPM, 0);
 		
 		
-		Debug.Log(name+" "+currentGear +" - "+ant+" "+RPM);
+		Debug.Log(name+" "+currentGear +" - "+previousRPM+" "+RPM);
 		
 	}
 	
@@ -182,7 +182,7 @@ public class CarMin : MonoBehaviour {
 	private void CalculateAcceleration()
 	{
 		
-		float cur=((float)RPM)/((float)optRPM);
+		float cur=(float)RPM/optRPM;
 		
 		// Past optRPM the factor turns negative and lowers acc.
 		if(cur>1)

@@ -13,20 +13,20 @@ public class DialogSabotage : MonoBehaviour
 
 		dialog.text = dialogText;
 
-		Hashtable tweenParams1 = new Hashtable();
-		tweenParams1.Add("time", 0.4f);
-		tweenParams1.Add("islocal", true);
+		Hashtable characterTween = new Hashtable();
+		characterTween.Add("time", 0.4f);
+		characterTween.Add("islocal", true);
 		// MoveFrom starts the character 5 units to the right and slides it back to its current x.
-		tweenParams1.Add("x", character.localPosition.x + 5);
-		iTween.MoveFrom(character.gameObject, tweenParams1);
+		characterTween.Add("x", character.localPosition.x + 5);
+		iTween.MoveFrom(character.gameObject, characterTween);
 
 		// Assumes the second child of the sibling "HUD" is the panel to lower by 3 units.
-		Transform UIPanel = transform.parent.FindChild("HUD").GetChild(1);
-		Hashtable tweenParams11 = new Hashtable();
-		tweenParams11.Add("time", 0.4f);
-		tweenParams11.Add("islocal", true);
-		tweenParams11.Add("y", UIPanel.localPosition.y - 3);
-		iTween.MoveTo(UIPanel.gameObject, tweenParams11);
+		Transform hudPanel = transform.parent.FindChild("HUD").GetChild(1);
+		Hashtable panelTween = new Hashtable();
+		panelTween.Add("time", 0.4f);
+		panelTween.Add("islocal", true);
+		panelTween.Add("y", hudPanel.localPosition.y - 3);
+		iTween.MoveTo(hudPanel.gameObject, panelTween);
 
 
 	}

@@ -10,7 +10,6 @@ public class EngineSoundRPM : MonoBehaviour {
 	void Start () {
 		RPM=0;
 		source = GetComponent<AudioSource>();
-		AudioClip clip=engine1;
 		
 		if(!S.soundOn){
 			gameObject.SetActive(false);
@@ -18,7 +17,7 @@ public class EngineSoundRPM : MonoBehaviour {
 		}
 		else{
 			gameObject.SetActive(true);
-			source.clip = clip;
+			source.clip = engine1;
 			source.Play();
 		}
 	}

@@ -65,18 +65,17 @@ public class InputChecker : MonoBehaviour
 	{
 		// Visible world size at depth 6, shared through S for layout; the half-sizes are padded by
 		// 0.1% (0.501).
-		Vector3 vector = base.camera.ScreenToWorldPoint(new Vector3((float)Screen.width, (float)Screen.height, 6f));
-		Vector3 vector2 = base.camera.ScreenToWorldPoint(Vector3.zero);
-		S.width = vector.x - vector2.x;
-		S.height = vector.y - vector2.y;
+		Vector3 topRight = camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 6f));
+		Vector3 bottomLeft = camera.ScreenToWorldPoint(Vector3.zero);
+		S.width = topRight.x - bottomLeft.x;
+		S.height = topRight.y - bottomLeft.y;
 		S.widthHalf = S.width * 0.501f;
 		S.heightHalf = S.height * 0.501f;
 
 		// The tutorial only runs while S.levelsDone[1] is still 0.
 		tutorialIsOn = S.levelsDone[1] == 0;
 		if (tutorialIsOn){
-			var obj = Instantiate(Resources.Load<GameObject>("TutorialInGame")) as GameObject;
-			tutorial = obj.transform;
+			tutorial = (Instantiate(Resources.Load<GameObject>("TutorialInGame")) as GameObject).transform;
 			tutorial.parent = hudHandler.transform;
 			tutorial.name = "Tutorial";
 			tutorial.localPosition = new Vector3(8.924343f, 0f,0f);
@@ -91,26 +90,17 @@ public class InputChecker : MonoBehaviour
 		// start at 0.
 		finishLineX = S.finishLine + 80;
 		carSymbolWidth = S.widthHalf * 2f - 2.7f;
-		this.actualPoint = new Vector3(0f, 0f, 6f);
-		this.actualPoint = base.camera.ScreenToWorldPoint(this.actualPoint);
+		actualPoint = camera.ScreenToWorldPoint(new Vector3(0f, 0f, 6f));
 		// The fog start colour comes from the scene, so the field value is only a fallback.
-		this.startFog = RenderSettings.fogColor;
+		startFog = RenderSettings.fogColor;
 		// Sky and fog blend over a 30-minute cycle of Time.time; at 900 s, t = 0.5 and the colours
 		// sit halfway.
-		float f = Time.time % 1800f;
-		float t = f / 1800f;
-		Color a = this.endSky - this.startSky;
-		Color skyColor = this.startSky + a * t;
-		RenderSettings.skybox.SetColor("_Tint", skyColor);
-		Color a2 = this.endFog - this.startFog;
-		Color fogColor = this.startFog + a2 * t;
-		RenderSettings.fogColor = fogColor;
-		this.actualPoint = new Vector3(0f, 0f, 6f);
-		this.actualPoint = base.camera.ScreenToWorldPoint(this.actualPoint);
-		this.actualPoint = new Vector3((float)Screen.width, 0f, 6f);
-		this.actualPoint = base.camera.ScreenToWorldPoint(this.actualPoint);
-		this.nextCarSymbol = carSymbol.localPosition;
-		this.nextBotSymbol = botSymbol.localPosition;
+		float t = Time.time % 1800f / 1800f;
+		RenderSettings.skybox.SetColor("_Tint", startSky + (endSky - startSky) * t);
+		RenderSettings.fogColor = startFog + (endFog - startFog) * t;
+		actualPoint = camera.ScreenToWorldPoint(new Vector3(Screen.width, 0f, 6f));
+		nextCarSymbol = carSymbol.localPosition;
+		nextBotSymbol = botSymbol.localPosition;
 		playerControl = car.GetComponent<PlayerControl>();
 		if (tutorialIsOn) {
 			tutorialPhase = tutorialPhases.accelerate.ToString();
@@ -133,7 +123,7 @@ public class InputChecker : MonoBehaviour
 		hashtable.Add("easetype", iTween.EaseType.easeInBack);
 		// The pedal group is destroyed only after it has slid off screen.
 		hashtable.Add("oncomplete", "RemoveAcc");
-		hashtable.Add("oncompletetarget", this.gameObject);
+		hashtable.Add("oncompletetarget", gameObject);
 		iTween.MoveTo(acceleratie.parent.gameObject, hashtable);
 		Color color = gearUp.parent.GetComponent<SpriteRenderer>().color;
 		color.a = 1f;
@@ -151,7 +141,7 @@ public class InputChecker : MonoBehaviour
 
 	private void RemoveAcc ()
 	{
-		UnityEngine.Object.Destroy((UnityEngine.Object)this.acceleratie.parent.gameObject);
+		Destroy(acceleratie.parent.gameObject);
 	}
 
 	/// <summary>
@@ -184,13 +174,13 @@ public class InputChecker : MonoBehaviour
 	{
 		// Car marker x = (position + 80) / finishLineX * bar width; halfway along the span puts it
 		// mid-bar.
-		this.nextCarSymbol.x = (this.car.position.x + 80f) / this.finishLineX * this.carSymbolWidth;
-		this.carSymbol.localPosition = this.nextCarSymbol;
-		this.nextBotSymbol.x = (this.bot.position.x + 80f) / this.finishLineX * this.carSymbolWidth;
-		this.botSymbol.localPosition = this.nextBotSymbol;
+		nextCarSymbol.x = (car.position.x + 80f) / finishLineX * carSymbolWidth;
+		carSymbol.localPosition = nextCarSymbol;
+		nextBotSymbol.x = (bot.position.x + 80f) / finishLineX * carSymbolWidth;
+		botSymbol.localPosition = nextBotSymbol;
 		// Remaining metres, clamped at 0 past the line.
-		int num = Mathf.Max((int)(this.finishLineX - this.car.position.x - 80f), 0);
-		this.distanceText.text = num + "m";
+		int metresLeft = Mathf.Max((int)(finishLineX - car.position.x - 80f), 0);
+		distanceText.text = metresLeft + "m";
 		// Before the start the pedal shrinks 1% a frame to 0.8 while held and grows back to 1 when
 		// released.
 		if (!raceStarted){
@@ -239,20 +229,19 @@ public class InputChecker : MonoBehaviour
 		}
 		if (Input.GetMouseButtonDown(0))
 		{
-			this.actualPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 8f);
-			this.actualPoint = base.camera.ScreenToWorldPoint(this.actualPoint);
-			this.button = Physics2D.OverlapPoint(this.actualPoint, this.guiL);
+			actualPoint = camera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 8f));
+			button = Physics2D.OverlapPoint(actualPoint, guiL);
 			// While paused any click goes to PauseBtn, so a click anywhere resumes or advances the
 			// countdown.
 			if (_Game.paused) {
-				this.Touched("PauseBtn", 88);
+				Touched("PauseBtn", 88);
 			}
-			else if (this.button) {
-				this.Touched(this.button.name, 88);
+			else if (button) {
+				Touched(button.name, 88);
 			}
 		}
 		if (Input.GetMouseButtonUp(0)) {
-			this.Untouched(88);
+			Untouched(88);
 		}
 	}
 
@@ -263,31 +252,31 @@ public class InputChecker : MonoBehaviour
 	private void Touched (string button, int id = 88)
 	{
 		if (button == "Resume") {
-			this.PauseGame();
+			PauseGame();
 		}
 		if (button == "Garage") {
-			base.audio.Play();
+			audio.Play();
 			ShowInterstitial("ChangeToGarage");
 		}
 		if (button == "Map") {
-			base.audio.Play();
+			audio.Play();
 			ShowInterstitial("ChangeToCitySelect");
 		}
 		if (button == "Dealer") {
-			base.audio.Play();
+			audio.Play();
 			StartCoroutine(WaitAndChangeToDealer());
 		}
 		if (button == "Retry") {
-			GA.API.Design.NewEvent("Retry", (float)S.currentLevel);
-			base.audio.Play();
+			GA.API.Design.NewEvent("Retry", S.currentLevel);
+			audio.Play();
 			ShowInterstitial("RetryButton");
 		}
 		if (button == "Continue") {
-			base.audio.Play();
+			audio.Play();
 			StartCoroutine(WaitAndChangeToStory());
 		}
 		if (button == "DoMore") {
-			base.audio.Play();
+			audio.Play();
 			S.DoMore();
 		}
 		if (button == "PauseBtn") {
@@ -298,7 +287,7 @@ public class InputChecker : MonoBehaviour
 
 			// Phases 2 and 3 toggle pause; phases 0 and 1 advance the countdown instead.
 			if (_Game.gamePhase == 3 || _Game.gamePhase == 2) {
-				this.PauseGame();
+				PauseGame();
 				return;
 			}
 			else if (_Game.gamePhase == 0) {
@@ -312,7 +301,7 @@ public class InputChecker : MonoBehaviour
 			return;
 		}
 		if (button == "Pedala") {
-			this.accelerate = true;
+			accelerate = true;
 			playerControl.Accelerate();
 			
 			// The first pedal press also advances the countdown in phases 0 and 1.
@@ -322,13 +311,13 @@ public class InputChecker : MonoBehaviour
 			if (_Game.gamePhase == 0) {
 				camScript.StartCountDown();
 			}
-			this.toBeUntouched[0] = id;
+			toBeUntouched[0] = id;
 		}
 		if (button == "Nitro") {
 			if (playerControl.NitroOn()) {
 				hudHandler.NitroPress();
 			}
-			this.toBeUntouched[1] = id;
+			toBeUntouched[1] = id;
 		}
 		// PlayerGearUp returns false when a shift is not allowed, so no effects play.
 		if (button == "GearUp" && playerControl.PlayerGearUp()) {
@@ -410,17 +399,17 @@ public class InputChecker : MonoBehaviour
 	/// </summary>
 	private void Untouched (int fingerId)
 	{
-		if (this.toBeUntouched[0] == fingerId) {
-			this.toBeUntouched[0] = 99;
-			this.Unpressed("Pedala");
+		if (toBeUntouched[0] == fingerId) {
+			toBeUntouched[0] = 99;
+			Unpressed("Pedala");
 		}
-		if (this.toBeUntouched[1] == fingerId) {
-			this.toBeUntouched[1] = 99;
-			this.Unpressed("Nitro");
+		if (toBeUntouched[1] == fingerId) {
+			toBeUntouched[1] = 99;
+			Unpressed("Nitro");
 		}
-		if (this.toBeUntouched[2] == fingerId) {
-			this.toBeUntouched[2] = 99;
-			this.Unpressed("Clutch");
+		if (toBeUntouched[2] == fingerId) {
+			toBeUntouched[2] = 99;
+			Unpressed("Clutch");
 		}
 	}
 

@@ -27,10 +27,10 @@ public class NitroHUD : MonoBehaviour
 	public void UpdateNitro(float nosValue)
 	{
 		circle.SetFloat("_Cutoff", nosValue);
-		Vector3 needleNewWalue = needle.localEulerAngles;
+		Vector3 needleAngles = needle.localEulerAngles;
 		// The needle starts at 90 degrees and a cutoff of 1 turns it one full circle.
-		needleNewWalue.z = nosValue * 360 + 90;
-		needle.localEulerAngles = needleNewWalue;
+		needleAngles.z = nosValue * 360 + 90;
+		needle.localEulerAngles = needleAngles;
 
 	}
 

@@ -25,8 +25,8 @@ public class PlayerControl : Car
 		playerSpeed = rigidbody.velocity.x;
 		
 		CarUpdate();
-		if (base.transform.position.x > (float)this.finishingLine && !this.finished) {
-			this.finished = true;
+		if (transform.position.x > finishingLine && !finished) {
+			finished = true;
 		}
 	}
 
@@ -34,7 +34,7 @@ public class PlayerControl : Car
 	{
 		// Shifting is blocked before the start, in top gear, and while the rev needle is still
 		// tweening.
-		if (!base.started || currentGear == gears || hudHandler.needleTween) {
+		if (!started || currentGear == gears || hudHandler.needleTween) {
 			return false;
 		}
 		GearUp();

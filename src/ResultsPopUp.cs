@@ -47,11 +47,11 @@ public class ResultsPopUp : MonoBehaviour {
 	public void LevelFinished(bool _won){
 		
 		mediabrixShown = false;
-		float num = (float) Screen.width / (float) Screen.height;
+		float aspectRatio = (float)Screen.width / Screen.height;
 		// Vignette width scales with aspect ratio; at 1.73 (about 16:9) the scale is 1.
-		num /= 1.73f;
-		vignette.transform.localScale = new Vector3(num, 1f, 1f);
-		this.won = _won;
+		aspectRatio /= 1.73f;
+		vignette.transform.localScale = new Vector3(aspectRatio, 1f, 1f);
+		won = _won;
 		totalPrize = 0;
 
 		if (won)
@@ -75,7 +75,7 @@ public class ResultsPopUp : MonoBehaviour {
 		{
 			if (S.gearChanged[i] > 0)
 			{
-				totalPrize += this.prizePerGearChanges[S.gearChanged[i]];
+				totalPrize += prizePerGearChanges[S.gearChanged[i]];
 			}
 		}
 		S.money += totalPrize;
@@ -84,7 +84,7 @@ public class ResultsPopUp : MonoBehaviour {
 
 	public void ShowResults ()
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		SetText();
 		FadeVignette();
 		TweenTitle();
@@ -146,30 +146,30 @@ public class ResultsPopUp : MonoBehaviour {
 		subTitle.text = "RESULTS";
 		if (!S.gotGasLastTime && won)
 		{
-			this.bonus.text = this.bonusPrize + " + GAS";
+			bonus.text = bonusPrize + " + GAS";
 		}
 		else
 		{
-			this.bonus.text = this.bonusPrize.ToString();
+			bonus.text = bonusPrize.ToString();
 		}
-		int[] array = new int[4];
-		int[] array2 = new int[4];
+		int[] shiftsPerGrade = new int[4];
+		int[] prizePerGrade = new int[4];
 		for (int i = 0; i < S.gearChanged.Length; i++)
 		{
 			if (S.gearChanged[i] > 0)
 			{
 				// Grade g is counted in slot g-1, so a grade-2 shift adds 1 to GOOD and 50 to its
 				// prize.
-				array[S.gearChanged[i] - 1]++;
-				array2[S.gearChanged[i] - 1] += this.prizePerGearChanges[S.gearChanged[i]];
+				shiftsPerGrade[S.gearChanged[i] - 1]++;
+				prizePerGrade[S.gearChanged[i] - 1] += prizePerGearChanges[S.gearChanged[i]];
 			}
 		}
 		for (int j = 0; j < 4; j++)
 		{
-			Transform transform = this.categories[j];
-			transform.GetChild(0).GetComponent<TextMesh>().text = array[j].ToString();
-			transform.GetChild(1).GetComponent<TextMesh>().text = array2[j].ToString();
-			transform.GetChild(2).GetComponent<TextMesh>().text = this.labelsInEachCategory[j];
+			Transform category = categories[j];
+			category.GetChild(0).GetComponent<TextMesh>().text = shiftsPerGrade[j].ToString();
+			category.GetChild(1).GetComponent<TextMesh>().text = prizePerGrade[j].ToString();
+			category.GetChild(2).GetComponent<TextMesh>().text = labelsInEachCategory[j];
 		}
 	}
 
@@ -184,7 +184,7 @@ public class ResultsPopUp : MonoBehaviour {
 		hashtable.Add("delay", 0.2f);
 		hashtable.Add("islocal", true);
 		hashtable.Add("x", -16);
-		iTween.MoveFrom(this.title, hashtable);
+		iTween.MoveFrom(title, hashtable);
 	}
 
 	private void TweenResults ()
@@ -194,12 +194,12 @@ public class ResultsPopUp : MonoBehaviour {
 		hashtable.Add("delay", 0.5f);
 		hashtable.Add("islocal", true);
 		hashtable.Add("y", 2.8f);
-		iTween.MoveFrom(this.results, hashtable);
+		iTween.MoveFrom(results, hashtable);
 		hashtable = new Hashtable();
 		hashtable.Add("time", 0.5f);
 		hashtable.Add("delay", 0.5f);
 		hashtable.Add("alpha", 0);
-		iTween.FadeFrom(this.results, hashtable);
+		iTween.FadeFrom(results, hashtable);
 	}
 
 	private void TweenSubTitle ()
@@ -209,39 +209,39 @@ public class ResultsPopUp : MonoBehaviour {
 		hashtable.Add("islocal", true);
 		hashtable.Add("x", -15);
 		hashtable.Add("delay", 0.1f);
-		foreach (Transform transform in this.results.transform)
+		foreach (Transform row in results.transform)
 		{
 			// Rows start 0.1 s apart; the Total row's tween starts the money count-up when it
 			// ends.
 			hashtable["delay"] = (float)hashtable["delay"] + 0.1f;
-			if (transform.name == "Total")
+			if (row.name == "Total")
 			{
 				hashtable.Add("oncomplete", "AnimateMoney");
-				hashtable.Add("oncompletetarget", base.gameObject);
+				hashtable.Add("oncompletetarget", gameObject);
 			}
-			iTween.MoveFrom(transform.gameObject, hashtable);
+			iTween.MoveFrom(row.gameObject, hashtable);
 		}
 	}
 
 	private void AnimateMoney ()
 	{
-		base.StopCoroutine("IncreaseSum");
-		base.StartCoroutine("IncreaseSum");
+		StopCoroutine("IncreaseSum");
+		StartCoroutine("IncreaseSum");
 	}
 
 	private IEnumerator IncreaseSum ()
 	{
 		// Counts up in about 83 frames; for 830 that is 10 a frame. It never adds less than 1.
 		int increaseEveryCount = Mathf.Max(totalPrize / 83, 1);
-		while (this.displayedSum < totalPrize)
+		while (displayedSum < totalPrize)
 		{
-			this.displayedSum += increaseEveryCount;
-			this.total.text = this.displayedSum.ToString();
+			displayedSum += increaseEveryCount;
+			total.text = displayedSum.ToString();
 			yield return null;
 		}
 		// Clamps the overshoot from the last step.
-		this.displayedSum = totalPrize;
-		this.total.text = this.displayedSum.ToString();
+		displayedSum = totalPrize;
+		total.text = displayedSum.ToString();
 		yield return new WaitForSeconds(0f);
 	}
 
@@ -252,7 +252,7 @@ public class ResultsPopUp : MonoBehaviour {
 		hashtable.Add("delay", 1.7f);
 		hashtable.Add("islocal", true);
 		hashtable.Add("y", -5.6f);
-		foreach (GameObject target in this.buttons)
+		foreach (GameObject target in buttons)
 		{
 			hashtable["delay"] = (float)hashtable["delay"] + 0.2f;
 			iTween.MoveFrom(target, hashtable);
@@ -261,10 +261,10 @@ public class ResultsPopUp : MonoBehaviour {
 	
 	private void SetRetryButton ()
 	{
-		if (this.buttons.Length != 3) {
+		if (buttons.Length != 3) {
 			return;
 		}
-		this.buttons[2].transform.GetChild(0).GetComponent<TextMesh>().text = "MORE GAMES";
-		this.buttons[2].name = "DoMore";
+		buttons[2].transform.GetChild(0).GetComponent<TextMesh>().text = "MORE GAMES";
+		buttons[2].name = "DoMore";
 	}
 }

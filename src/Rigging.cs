@@ -16,39 +16,39 @@ public class Rigging : MonoBehaviour
 	private void Start ()
 	{
 		if (S.introPoint != 0) {
-			UnityEngine.Object.Destroy(this);
+			Destroy(this);
 			return;
 		}
-		this.car = GetComponent<PlayerControl>();
+		car = GetComponent<PlayerControl>();
 	}
 	
 	private void Update ()
 	{
 		if (transform.position.x > 200f && !coroutineStarted)
 		{
-			this.car.accelerate = false;
-			this.car.rigidbody.velocity = new Vector3(this.car.rigidbody.velocity.x - Time.deltaTime * 30f, 0f);
+			car.accelerate = false;
+			car.rigidbody.velocity = new Vector3(car.rigidbody.velocity.x - Time.deltaTime * 30f, 0f);
 			if (!dialogShown)
 			{
 				dialogShown = true;
-				GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("DialogSabotage")) as GameObject;
-				gameObject.transform.parent = this.script.hudCamera;
-				gameObject.transform.localPosition = Vector3.zero;
-				gameObject.transform.localEulerAngles = Vector3.zero;
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.GetComponent<DialogSabotage>().Initialize();
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ExplosionSabotage")) as GameObject;
-				gameObject2.transform.parent = base.transform;
-				gameObject2.transform.localPosition = Vector3.zero;
-				gameObject2.transform.localEulerAngles = Vector3.zero;
-				gameObject2.transform.localScale = Vector3.one;
-				gameObject2.SetActive(true);
+				GameObject dialog = Instantiate(Resources.Load<GameObject>("DialogSabotage")) as GameObject;
+				dialog.transform.parent = script.hudCamera;
+				dialog.transform.localPosition = Vector3.zero;
+				dialog.transform.localEulerAngles = Vector3.zero;
+				dialog.transform.localScale = Vector3.one;
+				dialog.GetComponent<DialogSabotage>().Initialize();
+				GameObject explosion = Instantiate(Resources.Load<GameObject>("ExplosionSabotage")) as GameObject;
+				explosion.transform.parent = transform;
+				explosion.transform.localPosition = Vector3.zero;
+				explosion.transform.localEulerAngles = Vector3.zero;
+				explosion.transform.localScale = Vector3.one;
+				explosion.SetActive(true);
 			}
 
-			if (this.car.rigidbody.velocity.x < 1f && !coroutineStarted)
+			if (car.rigidbody.velocity.x < 1f && !coroutineStarted)
 			{
 				coroutineStarted = true;
-				this.script.SimulateCarCrash();
+				script.SimulateCarCrash();
 			}
 		}
 	}

@@ -68,8 +68,7 @@ public class SpeedScroll : MonoBehaviour
 				Hashtable hash = new Hashtable();
 				hash.Add("time", 0.2f);
 				hash.Add("from", renderer10.material.GetTextureOffset("_MainTex").y);
-				float ceva = renderer10.material.GetTextureOffset("_MainTex").y + 0.1f;
-				hash.Add("to", ceva);
+				hash.Add("to", renderer10.material.GetTextureOffset("_MainTex").y + 0.1f);
 				hash.Add("onUpdate", "UpdateSecondDigit");
 				iTween.ValueTo(gameObject, hash);
 			}
