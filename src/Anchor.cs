@@ -12,11 +12,11 @@ public class Anchor : MonoBehaviour
 	{
 		// The 0.2 s wait gives the UI time to position this anchor before it is read.
 		yield return new WaitForSeconds(0.2f);
-		S.widthInPixels=this.transform.localPosition.x;
-		S.heightInPixels=this.transform.localPosition.y;
+		S.widthInPixels=transform.localPosition.x;
+		S.heightInPixels=transform.localPosition.y;
 		// The drag bounds mirror around ±786. An anchor at x=300 gives a left bound of -486 and a
 		// right bound of 486.
-		UIDragObject.leftBound=this.transform.localPosition.x-786;
-		UIDragObject.rightBound=786-this.transform.localPosition.x;
+		UIDragObject.leftBound=transform.localPosition.x-786;
+		UIDragObject.rightBound=786-transform.localPosition.x;
 	}
 }

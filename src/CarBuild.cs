@@ -22,13 +22,13 @@ public class CarBuild : MonoBehaviour {
 		GameObject temp = Instantiate(Resources.Load<GameObject>("Masini/Masina_"+(S.selectedCar+1))) as GameObject;
 		// Material slot 0 gets a transparent shader and slot 1 an opaque one; the prefab's first
 		// child renderer must have at least two materials.
-		Material[] temp2 = temp.transform.GetChild(0).renderer.materials;
+		Material[] materials = temp.transform.GetChild(0).renderer.materials;
 			if(S.qualityHigh){
-				temp2[0].shader = Shader.Find ("Reflective/Diffuse Transperant");
-				temp2[1].shader = Shader.Find("Reflective/Diffuse");
+				materials[0].shader = Shader.Find ("Reflective/Diffuse Transperant");
+				materials[1].shader = Shader.Find("Reflective/Diffuse");
 			}else{
-				temp2[0].shader = Shader.Find ("Transparent/Diffuse");
-				temp2[1].shader = Shader.Find("Mobile/Diffuse");
+				materials[0].shader = Shader.Find ("Transparent/Diffuse");
+				materials[1].shader = Shader.Find("Mobile/Diffuse");
 			}		newCar = temp.transform;
 		// Dealer.ChangeCar and Dealer.Update compare this exact name to detect whether the shown
 		// car matches the selection.
@@ -64,12 +64,12 @@ public class CarBuild : MonoBehaviour {
 			transform.localPosition = newPos;
 
 			if(S.currentScreen == S.screens.Dealer){
-				float dist2 = wheelContainers[3].position.y - transform.position.y;
+				float rearWheelHeight = wheelContainers[3].position.y - transform.position.y;
 				float yScale = wheelContainers[3].localScale.y;
 				newPos = transform.localPosition;
 				// In the dealer the height is recomputed from the rear wheel's world position, and
 				// the reflection is then placed at the mirrored Y.
-				newPos.y = -(dist2 - 2.1f * yScale) + distanceFromGround;
+				newPos.y = -(rearWheelHeight - 2.1f * yScale) + distanceFromGround;
 				transform.localPosition = newPos;
 				newPos = transform.localPosition;
 				newPos.y = -newPos.y;
@@ -115,12 +115,12 @@ public class CarBuild : MonoBehaviour {
 	public void ChangeWheels(int janteNoi = -1){
 		if(janteNoi == -1){
 			if(S.currentScreen == S.screens.Garage){
-				byte[] a = (byte[])S.getCarProperty(S.car.jante);
-				janteNoi = (int)a[0];
+				byte[] saved = (byte[])S.getCarProperty(S.car.jante);
+				janteNoi = saved[0];
 
 			}else{
-				byte[] b = (byte[])Variables.getDefaultProperty(S.car.jante);
-				janteNoi = (int)b[0];
+				byte[] defaults = (byte[])Variables.getDefaultProperty(S.car.jante);
+				janteNoi = defaults[0];
 			}
 		}
 
@@ -136,28 +136,28 @@ public class CarBuild : MonoBehaviour {
 					Destroy(wheelContainers[i].GetChild(0).GetChild(1).gameObject);// destroy the one that is already there, if any
 				}
 				
-				GameObject temp = Instantiate(Resources.Load("Roti/roata_"+janteNoi)) as GameObject;
-				temp.name = "roata_"+janteNoi;
+				GameObject rim = Instantiate(Resources.Load("Roti/roata_"+janteNoi)) as GameObject;
+				rim.name = "roata_"+janteNoi;
 				
-				temp.transform.parent = wheelContainers[i].GetChild(0);
-				temp.transform.localPosition = Vector3.zero;
+				rim.transform.parent = wheelContainers[i].GetChild(0);
+				rim.transform.localPosition = Vector3.zero;
 				
 				if(S.currentScreen == S.screens.Dealer){
 					// In the dealer the front pair (i 0 and 1) and rear pair face opposite ways.
 					if(i < 2)
-						temp.transform.localEulerAngles = new Vector3(270,0);
+						rim.transform.localEulerAngles = new Vector3(270,0);
 					else
-						temp.transform.localEulerAngles = new Vector3(-90,0);
+						rim.transform.localEulerAngles = new Vector3(-90,0);
 				}else{
-					temp.transform.localEulerAngles = new Vector3(270,0);
+					rim.transform.localEulerAngles = new Vector3(270,0);
 				}
 				
-				temp.transform.localScale =  Vector3.one;
+				rim.transform.localScale =  Vector3.one;
 				
 				if(S.currentScreen == S.screens.Dealer){						
-					temp.renderer.sharedMaterial.color = Variables.wheelColors[0];
+					rim.renderer.sharedMaterial.color = Variables.wheelColors[0];
 				}else{
-					temp.renderer.sharedMaterial.color = Variables.wheelColors[(int)S.getCarProperty(S.car.wheelColor)];
+					rim.renderer.sharedMaterial.color = Variables.wheelColors[(int)S.getCarProperty(S.car.wheelColor)];
 				}
 				
 			}
@@ -189,11 +189,11 @@ public class CarBuild : MonoBehaviour {
 
 		Transform spoiler = newCar.FindChild("Eleron");
 		// Cars without a spoiler mount have nothing to configure.
-		if(!(bool)spoiler) return;
+		if(!spoiler) return;
 
 		if(currentSpoiler == -1){
-			byte[] a = (byte[])S.getCarProperty(S.car.spoiler);
-			currentSpoiler = (int)a[0];
+			byte[] saved = (byte[])S.getCarProperty(S.car.spoiler);
+			currentSpoiler = saved[0];
 		}
 		
 		// Value 0 means no spoiler; value k shows child k-1 of the mount's first child.
@@ -215,11 +215,11 @@ public class CarBuild : MonoBehaviour {
 	public void ChangeVent(int currentVent = -1){
 
 		Transform vent = newCar.FindChild("Ventilatie");
-		if(!(bool)vent) return;
+		if(!vent) return;
 		
 		if(currentVent == -1){
-			byte[] a = (byte[])S.getCarProperty(S.car.vent);
-			currentVent = (int)a[0];
+			byte[] saved = (byte[])S.getCarProperty(S.car.vent);
+			currentVent = saved[0];
 		}
 		
 		if(currentVent == 0){
@@ -240,11 +240,11 @@ public class CarBuild : MonoBehaviour {
 	public void ChangeShark(int currentShark = -1){
 		
 		Transform shark = newCar.FindChild("Shark_Wing");
-		if(!(bool)shark) return;
+		if(!shark) return;
 
 		if(currentShark == -1){
-			byte[] a = (byte[])S.getCarProperty(S.car.shark);
-			currentShark = (int)a[0];
+			byte[] saved = (byte[])S.getCarProperty(S.car.shark);
+			currentShark = saved[0];
 		}
 		
 		if(currentShark == 0){
@@ -263,33 +263,33 @@ public class CarBuild : MonoBehaviour {
 
 	public void ChangeSticker(int currentSticker = -1){
 		if(currentSticker == -1){
-			byte[] a = (byte[])S.getCarProperty(S.car.sticker);
-			currentSticker = (int)a[0];
+			byte[] saved = (byte[])S.getCarProperty(S.car.sticker);
+			currentSticker = saved[0];
 		}
 
 		Renderer rend = newCar.GetChild(0).renderer;
-		Material[] roots = rend.sharedMaterials;
+		Material[] materials = rend.sharedMaterials;
 		
 		// Value 0 keeps only the body's first two materials, dropping the sticker slots.
 		if(currentSticker == 0){
-			rend.sharedMaterials = new Material[]{ roots[0], roots[1]};
+			rend.sharedMaterials = new Material[]{ materials[0], materials[1]};
 		}else{
 			
 			// Sticker materials are added as slots 2 and 3 (left and right) only when not already
 			// present; later calls just swap textures.
-			if(roots.Length < 4){
+			if(materials.Length < 4){
 				Material mL = Resources.Load<Material>("Stickers/Sticker_Masina_"+(S.selectedCar+1)+"L");
 				Material mR = Resources.Load<Material>("Stickers/Sticker_Masina_"+(S.selectedCar+1)+"R");
 
-				roots = new Material[]{ roots[0], roots[1], mL, mR};
+				materials = new Material[]{ materials[0], materials[1], mL, mR};
 			}
 			
 			// The texture name is a number: Variables.currentSticker() plus the chosen sticker
 			// index.
-			roots[2].mainTexture = Resources.Load<Texture>("Stickers/"+(Variables.currentSticker()+currentSticker));
-			roots[3].mainTexture = Resources.Load<Texture>("Stickers/"+(Variables.currentSticker()+currentSticker));
+			materials[2].mainTexture = Resources.Load<Texture>("Stickers/"+(Variables.currentSticker()+currentSticker));
+			materials[3].mainTexture = Resources.Load<Texture>("Stickers/"+(Variables.currentSticker()+currentSticker));
 			
-			rend.sharedMaterials = roots;
+			rend.sharedMaterials = materials;
 		}
 	
 	}

@@ -127,7 +127,7 @@ public class CarSelect : MonoBehaviour {
 		int now = (int)transform.localPosition.y + moveValue;
 		// Snaps to whole pages of 383 units, e.g. 500 rounds to 383; then clamps to 0..2946, which
 		// is eight pages.
-		now = 383 * (int)Mathf.RoundToInt((float)now/383);
+		now = 383 * Mathf.RoundToInt((float)now/383);
 
 		now = Mathf.Max(0, now);
 		now = Mathf.Min(2946, now);

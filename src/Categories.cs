@@ -46,7 +46,7 @@ public class Categories : MonoBehaviour
 		byte[] rearrangedIndexes = {0, 8, 9, 10, 11, 12, 13, 2, 1, 4, 3, 5, 6, 7};
 		// Counts only items that are shown, so positions and delays leave no gaps for hidden
 		// parts.
-		int vacant = 0; //So we can tween neatly even if spoiler is turned off
+		int shownRows = 0; //So we can tween neatly even if spoiler is turned off
 		for (int index = 1, l = scroll.childCount; index < l; index++)  //index starts from 1 because we want to skip Body
 		{
 			int currentIndex = rearrangedIndexes[index];
@@ -68,13 +68,13 @@ public class Categories : MonoBehaviour
 			}
 			
 			// Rows step 50 px down from y 157; the delay grows 0.1 s per row after the base 0.2 s.
-			currentItem.transform.localPosition = new Vector3(xFrom, 157 + (-vacant * categoryHeight));
-			hashTable["delay"] = wholeListDelay + 0.1f * vacant;
+			currentItem.transform.localPosition = new Vector3(xFrom, 157 + (-shownRows * categoryHeight));
+			hashTable["delay"] = wholeListDelay + 0.1f * shownRows;
 			// Stops any running tween so a re-run does not fight a half-finished slide.
 			iTween.Stop(currentItem);
 			iTween.MoveTo(currentItem, hashTable);
 			
-			vacant++;
+			shownRows++;
 		}
 	}
 	

@@ -26,7 +26,7 @@ public class CategoryClicked : MonoBehaviour
 			return;
 		
 		// Skips the four-character name prefix to read the 1-based item number.
-		int item = int.Parse(this.name.Substring(4));
+		int item = int.Parse(name.Substring(4));
 		
 		//If we are trying to reclick an already selected appearance category:
 		if(selected && item <= 7)

@@ -129,6 +129,6 @@ public class DealerCameraMove : MonoBehaviour {
 	/// Called through SendMessage from Dealer.Update.
 	/// </summary>
 	void Enable(){
-		this.enabled = true;
+		enabled = true;
 	}
 }

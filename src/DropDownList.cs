@@ -32,7 +32,7 @@ public class DropDownList : MonoBehaviour
 		{
 			// Converts the 1-based stored number to a 0-based index for carNames and selectedCar.
 			int car = (int)S.ownedCars[i][0] - 1;
-			carsIndexes.SetValue(car ,i);
+			carsIndexes[i] = car;
 			cars.Add(Variables.carNames[car]);
 		}
 		list.items = cars;
@@ -40,7 +40,7 @@ public class DropDownList : MonoBehaviour
 		
 		EventDelegate.Add(list.onChange ,new EventDelegate.Callback(ChangeValue));
 		
-		StartCoroutine(DisableSellBtton());
+		StartCoroutine(RefreshNumberLabel());
 	}
 	
 	/// <summary>
@@ -62,7 +62,7 @@ public class DropDownList : MonoBehaviour
 		{
 			isOpen = false;
 			GarajCameraMove.dropDownIsOn = isOpen;
-			StartCoroutine(DisableSellBtton());
+			StartCoroutine(RefreshNumberLabel());
 		}
 	}
 	
@@ -71,7 +71,7 @@ public class DropDownList : MonoBehaviour
 		CancelInvoke("CheckIfOpen");
 	}
 	
-	IEnumerator DisableSellBtton()
+	IEnumerator RefreshNumberLabel()
 	{
 		// Waits briefly so list.value holds the new choice before the counter is read.
 		yield return new WaitForSeconds(0.1f);
@@ -90,7 +90,7 @@ public class DropDownList : MonoBehaviour
 		// Looked up by name, so two cars with the same name resolve to the first.
 		int valueIndex = cars.IndexOf(value);
 		
-		StartCoroutine(DisableSellBtton());
+		StartCoroutine(RefreshNumberLabel());
 
 		S.selectedCar = carsIndexes[valueIndex];
 		main.ChangeCar();

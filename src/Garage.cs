@@ -224,7 +224,7 @@ public class Garage : MonoBehaviour {
 
 		// partChanged keeps carNumber (0) when currentCateg is outside 1..5. Stickers also return
 		// here, so neither case updates the potential performance bar.
-		if(partChanged==0 || partChanged==S.car.sticker)
+		if(partChanged==S.car.carNumber || partChanged==S.car.sticker)
 			return;
 
 		buy.CalculatePotential(partChanged);
@@ -419,16 +419,16 @@ public class Garage : MonoBehaviour {
 	/// </summary>
 	void SetCurrentParts(){
 		ArrayList properties = (ArrayList)S.getCarProperty();
-		byte [] current = (byte[])properties[10];
-		currentWheels = (int)current[0];
-		current = (byte[])properties[13];
-		currentVent = (int)current[0];
-		current = (byte[])properties[12];
-		currentSpoiler = (int)current[0];
-		current = (byte[])properties[14];
-		currentShark = (int)current[0];
-		current = (byte[])properties[11];
-		currentSticker = (int)current[0];
+		byte [] current = (byte[])properties[(int)S.car.jante];
+		currentWheels = current[0];
+		current = (byte[])properties[(int)S.car.vent];
+		currentVent = current[0];
+		current = (byte[])properties[(int)S.car.spoiler];
+		currentSpoiler = current[0];
+		current = (byte[])properties[(int)S.car.shark];
+		currentShark = current[0];
+		current = (byte[])properties[(int)S.car.sticker];
+		currentSticker = current[0];
 	}
 
 	void ChangeCarObject(){

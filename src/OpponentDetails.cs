@@ -65,17 +65,17 @@ public class OpponentDetails : MonoBehaviour
 		opponentPower = Mathf.Round(opponentPower);
 		performanceLabel.text = "PERFORMANCE " + opponentPower;
 
-		float defaultPlayerPower = (float)Variables.getDefaultProperty(S.car.power, (int)Variables.GetLevelDetails(Variables.level.car, -1));
-		performanceBar.TweenTo(defaultPlayerPower, 8.96f, 1);
+		float defaultPlayerPower = (float)Variables.getDefaultProperty(S.car.power, currentCar);
+		performanceBar.TweenTo(defaultPlayerPower, DealerGUIHandler.maxPerf, DealerGUIHandler.minPerf);
 		
 		int index = 0;
 
 		// Difficulty depends on how much the opponent's power exceeds the player's car: below 0.15
 		// easy, below 0.45 medium, otherwise hard; locked levels always show easy.
-		float a = (float) Variables.GetLevelDetails(Variables.level.power , -1) - (float) S.getCarProperty(S.car.power);
+		float powerDifference = (float) Variables.GetLevelDetails(Variables.level.power , -1) - (float) S.getCarProperty(S.car.power);
 		if(CitySelect.selectedLevel.unlocked)
 		{
-			index = GetDifficulty(a);
+			index = GetDifficulty(powerDifference);
 		}
 		
 		difficultyLabel.GetComponent<UILabel>().color = difficultyColors[index];

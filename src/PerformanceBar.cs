@@ -38,11 +38,11 @@ public class PerformanceBar : MonoBehaviour
 	{
 		float targetPerformance = (float)S.getCarProperty(S.car.power); // target width
 		
-		_currentPerformance = (int)((float)S.getCarProperty(S.car.power) * 100f);
+		_currentPerformance = (int)(targetPerformance * 100f);
 		
 		_potentialPerformance = (int)(potentialPerformance * 100f);
 		
-		label.text = ((int)((float)S.getCarProperty(S.car.power) * 100f)).ToString();		
+		label.text = _currentPerformance.ToString();		
 		
 		// A lower potential pulls the green bar down to it; a higher one leaves green at current
 		// power and only the yellow bar extends.

@@ -78,8 +78,8 @@ public class PopUp : MonoBehaviour
 				noButton.GetChild(0).GetComponent<UILabel>().text = "OK";
 				yesButton.GetChild(0).GetComponent<UILabel>().text = _yesLabel;
 			}
-			yesButton.localPosition = new Vector3((float)rightButtonX, -122);
-			noButton.localPosition = new Vector3((float)leftButtonX, -122);
+			yesButton.localPosition = new Vector3(rightButtonX, -122);
+			noButton.localPosition = new Vector3(leftButtonX, -122);
 			noButton.gameObject.SetActive(true);
 		}
 		
@@ -128,11 +128,11 @@ public class PopUp : MonoBehaviour
 		
 		gameObject.SetActive(true);
 		yesButton.GetChild(0).GetComponent<UILabel>().text = "2.500 COINS";
-		yesButton.localPosition = new Vector3((float)rightButtonX, -210);
+		yesButton.localPosition = new Vector3(rightButtonX, -210);
 		
 		noButton.gameObject.SetActive(true);
 		noButton.GetChild(0).GetComponent<UILabel>().text = "10.000 COINS";
-		noButton.localPosition = new Vector3((float)leftButtonX, -210);
+		noButton.localPosition = new Vector3(leftButtonX, -210);
 		
 		laterButton.gameObject.SetActive(true);
 		laterButton.GetChild(0).GetComponent<UILabel>().text = "CANCEL";
@@ -262,53 +262,53 @@ public class PopUp : MonoBehaviour
 	
 	private string OwnedMessage()
 	{
-		string message = "You already ";
+		string text = "You already ";
 		switch(Garage.currentCategName)
 		{
 			case "SHARKWING":
-				message += "own this sharkwing";
+				text += "own this sharkwing";
 				break;
 			case "WHEELS":
-				message += "own these wheels";
+				text += "own these wheels";
 				break;
 			case "VENT":
-				message += "own this vent";
+				text += "own this vent";
 				break;
 			case "SPOILER":
-				message += "own this spoiler";
+				text += "own this spoiler";
 				break;
 			case "STICKERS":
-				message += "own these stickers";
+				text += "own these stickers";
 				break;
 			case "BODY COLOR":
-				message += "own this body color";
+				text += "own this body color";
 				break;
 			case "BRAKE PADS":
-				message += "own these BRAKE PADS";
+				text += "own these BRAKE PADS";
 				break;
 			case "SUSPENSION":
-				message += "upgraded the suspension";
+				text += "upgraded the suspension";
 				break;
 			case "WEIGHT":
-				message = "Your car is already light";
+				text = "Your car is already light";
 				break;
 			case "TURBO":
-				message += "upgraded the turbo";
+				text += "upgraded the turbo";
 				break;
 			case "NITRO":
-				message += "own the nitro";
+				text += "own the nitro";
 				break;
 			case "ENGINE":
-				message += "upgraded the engine";
+				text += "upgraded the engine";
 				break;
 			case "TIRES":
-				message += "own these tires";
+				text += "own these tires";
 				break;
 			default:
 				Debug.Log("aaaaaaaaaaaaaaaaaaaaaaaaaaaaaa");
 				break;
 		}
-		message+=".";
-		return message.ToUpper();
+		text+=".";
+		return text.ToUpper();
 	}
 }

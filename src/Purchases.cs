@@ -396,53 +396,52 @@ public class Purchases : MonoBehaviour {
 	/// With wantingToBuy set, the part shown counts as owned, so the bar can preview the power after
 	/// buying; every other part counts as fitted.
 	/// </summary>
-	public float UpdatePower(S.car wantingToBuy = 0){
+	public float UpdatePower(S.car wantingToBuy = S.car.carNumber){
 		ArrayList arrayOfCarProperties = (ArrayList)S.getCarProperty();
 		
 		float power = float.Parse(Variables.getDefaultProperty(S.car.power).ToString());
 	
 		
 		
-		// These fixed property indices must match the layout of the car entry in S.
-		if((int)arrayOfCarProperties[3] == 1 || wantingToBuy == S.car.engine){
+		if((int)arrayOfCarProperties[(int)S.car.engine] == 1 || wantingToBuy == S.car.engine){
 			power += CalculatePower(S.car.engine);
 		}
-		if((int)arrayOfCarProperties[4] == 1 || wantingToBuy == S.car.nitro){
+		if((int)arrayOfCarProperties[(int)S.car.nitro] == 1 || wantingToBuy == S.car.nitro){
 			power += CalculatePower(S.car.nitro);
 		}
-		if((int)arrayOfCarProperties[6] == 1 || wantingToBuy == S.car.suspension){
+		if((int)arrayOfCarProperties[(int)S.car.suspension] == 1 || wantingToBuy == S.car.suspension){
 			power += CalculatePower(S.car.suspension);
 		}
-		if((int)arrayOfCarProperties[7] == 1 || wantingToBuy == S.car.tires){
+		if((int)arrayOfCarProperties[(int)S.car.tires] == 1 || wantingToBuy == S.car.tires){
 			power += CalculatePower(S.car.tires);
 		}
-		if((int)arrayOfCarProperties[5] == 1 || wantingToBuy == S.car.turbo){
+		if((int)arrayOfCarProperties[(int)S.car.turbo] == 1 || wantingToBuy == S.car.turbo){
 			power += CalculatePower(S.car.turbo);
 		}
-		if((int)arrayOfCarProperties[8] == 1 || wantingToBuy == S.car.weight){
+		if((int)arrayOfCarProperties[(int)S.car.weight] == 1 || wantingToBuy == S.car.weight){
 			power += CalculatePower(S.car.weight);
 		}
 		
 		
-		byte[] aux = (byte[])arrayOfCarProperties[14];
-		if( aux[0] > 0 || wantingToBuy == S.car.shark){
-			power += wantingToBuy == S.car.shark ? CalculatePower(S.car.shark) : sharkPrices[aux[0]] * powerToPriceRatio;
+		byte[] part = (byte[])arrayOfCarProperties[(int)S.car.shark];
+		if( part[0] > 0 || wantingToBuy == S.car.shark){
+			power += wantingToBuy == S.car.shark ? CalculatePower(S.car.shark) : sharkPrices[part[0]] * powerToPriceRatio;
 		}
 		
-		aux = (byte[])arrayOfCarProperties[13];
-		if(aux[0] > 0 || wantingToBuy == S.car.vent){
-			power += wantingToBuy == S.car.vent ? CalculatePower(S.car.vent) : ventPrices[aux[0]] * powerToPriceRatio;
+		part = (byte[])arrayOfCarProperties[(int)S.car.vent];
+		if(part[0] > 0 || wantingToBuy == S.car.vent){
+			power += wantingToBuy == S.car.vent ? CalculatePower(S.car.vent) : ventPrices[part[0]] * powerToPriceRatio;
 		}
 		
-		aux = (byte[])arrayOfCarProperties[12];
-		if(aux[0] > 0 || wantingToBuy == S.car.spoiler){
-			power += wantingToBuy == S.car.spoiler ? CalculatePower(S.car.spoiler) : spoilerPrices[aux[0]] * powerToPriceRatio;
+		part = (byte[])arrayOfCarProperties[(int)S.car.spoiler];
+		if(part[0] > 0 || wantingToBuy == S.car.spoiler){
+			power += wantingToBuy == S.car.spoiler ? CalculatePower(S.car.spoiler) : spoilerPrices[part[0]] * powerToPriceRatio;
 		}
 		
-		aux = (byte[])arrayOfCarProperties[10];
+		part = (byte[])arrayOfCarProperties[(int)S.car.jante];
 		
 		// Wheels always add power: the wheel shown when it is the one to buy, else the fitted one.
-		power += wantingToBuy == S.car.jante ? CalculatePower(S.car.jante) : wheelPrices[aux[0]-1] * powerToPriceRatio;
+		power += wantingToBuy == S.car.jante ? CalculatePower(S.car.jante) : wheelPrices[part[0]-1] * powerToPriceRatio;
 		
 		return power;
 	}
