@@ -27,7 +27,7 @@ public class CitySelect:MonoBehaviour
 	public UILabel[] zonesLabel;
 	byte[] crewsMembers=new byte[]{5,9,10};//to set level icons
 	int[] mapInitialX=new int[]{-185,143,-98};
-	public static UnityEngine.Sprite[] crewLabels;
+	public static Sprite[] crewLabels;
 	
 	#region audio
 	public AudioClip audioBoss;
@@ -74,8 +74,8 @@ public class CitySelect:MonoBehaviour
    		S.currentScreen=S.screens.CitySelect;
 		moneyLabel.text=S.money.ToString("###,###,##0");
 		
-		crewLabels=new UnityEngine.Sprite[6];
-		crewLabels=Resources.LoadAll<UnityEngine.Sprite>("crew badges");
+		crewLabels=new Sprite[6];
+		crewLabels=Resources.LoadAll<Sprite>("crew badges");
 		
 		Initialize();
 		
@@ -133,14 +133,14 @@ public class CitySelect:MonoBehaviour
    
    void ManageLevelsIcons()
    {
-		byte pCurrentLevel=0;
-		byte bCurrentLevel=0;
+		byte proLevelsDone=0;
+		byte amazingLevelsDone=0;
 		
-		byte[] temp=S.levelsDone;
+		byte[] levelsDone=S.levelsDone;
 		
 		// Every levelsDone array ends with three boss slots: nLevels, nLevels+1 and nLevels+2. The
 		// map must hold children named Level0 through Level(nLevels+2), or FindChild returns null.
-		byte nLevels=(byte)(temp.Length-3);
+		byte nLevels=(byte)(levelsDone.Length-3);
 		
 		bool nextLevelOpened=false;
 		// Once the world's last slot is set, no level gets the isCurrent marker.
@@ -151,16 +151,16 @@ public class CitySelect:MonoBehaviour
 		//start with 1 so I can use Levels as a loop up and allow world 3 be more intuitive
 		for(int i=1;i<nLevels;i++)
 		{
-			if(temp[i]==1)
+			if(levelsDone[i]==1)
 			{
 				currentMap.FindChild("Level"+i).GetComponent<LevelClicked>().done=true;
 				// Levels up to the world's crewsMembers count tally toward the first boss, the
-				// later ones toward the second. For world 1, Level1 to Level5 count as p and
-				// Level6 to Level10 as b.
+				// later ones toward the second. For world 1, Level1 to Level5 count toward the first
+				// and Level6 to Level10 toward the second.
 				if(i<=crewsMembers[S.worldNumber-1])
-					pCurrentLevel++;
+					proLevelsDone++;
 				if(i>crewsMembers[S.worldNumber-1])
-					bCurrentLevel++;
+					amazingLevelsDone++;
 			}else
 			{
 				currentMap.FindChild("Level"+i).GetComponent<LevelClicked>().done=false;
@@ -172,9 +172,9 @@ public class CitySelect:MonoBehaviour
 			}
 		}
 		
-		bool lastLevelDone=temp[nLevels]==1;
-		bool beatOneLastLevel=temp[nLevels+1]==1;
-		bool beatChampionship=temp[nLevels+2]==1;
+		bool lastLevelDone=levelsDone[nLevels]==1;
+		bool beatOneLastLevel=levelsDone[nLevels+1]==1;
+		bool beatChampionship=levelsDone[nLevels+2]==1;
 		
 		// This overwrites S.currentLevel with every index, so when the loop ends it holds
 		// nLevels-1, not the level the player picked.
@@ -183,14 +183,14 @@ public class CitySelect:MonoBehaviour
 			S.currentLevel=i;//and accidentally, it also militates for "latest open level"
 			if(i<=crewsMembers[S.worldNumber-1])
 			{
-				bool temporaryCondition=true;//just so this one is always open, might accidentally unlock a world
+				bool worldOpen=true;//just so this one is always open, might accidentally unlock a world
 				// Levels in worlds 2 and 3 open only after the final slot of the previous world is
 				// set.
 				if(S.worldNumber==2)
-					temporaryCondition=S.levelsDone1[S.levelsDone1.Length-1]==1;
+					worldOpen=S.levelsDone1[S.levelsDone1.Length-1]==1;
 				if(S.worldNumber==3)
-					temporaryCondition=S.levelsDone2[S.levelsDone2.Length-1]==1;
-				currentMap.FindChild("Level"+i).GetComponent<LevelClicked>().Initialize(temporaryCondition);
+					worldOpen=S.levelsDone2[S.levelsDone2.Length-1]==1;
+				currentMap.FindChild("Level"+i).GetComponent<LevelClicked>().Initialize(worldOpen);
 			}
 			// The later levels open only after the first boss (slot nLevels) is beaten.
 			if(i>crewsMembers[S.worldNumber-1])
@@ -204,8 +204,8 @@ public class CitySelect:MonoBehaviour
 		
 		// The first boss needs every early level cleared; the second needs all the others, which
 		// is nLevels-1 minus the crew count. For world 1 that is 10-5=5.
-		bool proBossUnlocked=pCurrentLevel==crewsMembers[S.worldNumber-1];
-		bool amazingBossUnlocked=bCurrentLevel==(nLevels-1-crewsMembers[S.worldNumber-1]);
+		bool proBossUnlocked=proLevelsDone==crewsMembers[S.worldNumber-1];
+		bool amazingBossUnlocked=amazingLevelsDone==(nLevels-1-crewsMembers[S.worldNumber-1]);
 		
 		currentMap.FindChild("Level"+nLevels).GetComponent<LevelClicked>().Initialize(proBossUnlocked,true);
 		currentMap.FindChild("Level"+(nLevels+1)).GetComponent<LevelClicked>().Initialize(amazingBossUnlocked,true);
@@ -260,9 +260,9 @@ public class CitySelect:MonoBehaviour
    		
 		// Icon names must be "Level" followed by a number. Anything after the first five
 		// characters has to parse as an int, or this throws.
-		int i=int.Parse(nextLevel.name.Substring(5));
+		int levelNumber=int.Parse(nextLevel.name.Substring(5));
 		selectedLevel=nextLevel;
-		S.currentLevel=i;
+		S.currentLevel=levelNumber;
 		
 		ChangeRaceButtonStatus(nextLevel.opened && selectedLevel.unlocked); 
 		if(nextLevel.opened)

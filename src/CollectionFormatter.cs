@@ -30,40 +30,40 @@ using UnityEngine;
                 }
             } 
             if(thing is byte[]){
-                byte[] _thing= thing as byte[];
+                byte[] array= thing as byte[];
                 s="[]";
-                for (int i = _thing.Length-1; i >=0; i--) {
-                    s=s.Insert(1,_thing[i].ToString()+" ,");   
+                for (int i = array.Length-1; i >=0; i--) {
+                    s=s.Insert(1,array[i].ToString()+" ,");   
                 }
                 if(s.Length!=2){
                     s=s.Remove(s.Length-3,2);
                 }
             }
             if(thing is float[]){
-                float[] _thing= thing as float[];
+                float[] array= thing as float[];
                 s="[]";
-                for (int i = _thing.Length-1; i >=0; i--) {
-                    s=s.Insert(1,_thing[i].ToString()+" ,");   
+                for (int i = array.Length-1; i >=0; i--) {
+                    s=s.Insert(1,array[i].ToString()+" ,");   
                 }
                 if(s.Length!=2){
                     s=s.Remove(s.Length-3,2);
                 }
             }
             if(thing is int[]){
-                int[] _thing= thing as int[];
+                int[] array= thing as int[];
                 s="[]";
-                for (int i = _thing.Length-1; i >=0; i--) {
-                    s=s.Insert(1,_thing[i].ToString()+" ,");   
+                for (int i = array.Length-1; i >=0; i--) {
+                    s=s.Insert(1,array[i].ToString()+" ,");   
                 }
                 if(s.Length!=2){
                     s=s.Remove(s.Length-3,2);
                 }
             }
             if(thing is string[]){
-                string[] _thing= thing as string[];
+                string[] array= thing as string[];
                 s="[]";
-                for (int i = _thing.Length-1; i >=0; i--) {
-                    s=s.Insert(1,_thing[i].ToString()+" ,");   
+                for (int i = array.Length-1; i >=0; i--) {
+                    s=s.Insert(1,array[i].ToString()+" ,");   
                 }
                 if(s.Length!=2){
                     s=s.Remove(s.Length-3,2);

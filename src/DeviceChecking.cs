@@ -49,8 +49,8 @@ public class DeviceChecking : MonoBehaviour
 
     void Calculate()
     {
-        int g = GetGrade();
-        bool gpu = HasHighEndGPU();
+        int grade = GetGrade();
+        bool highEndGpu = HasHighEndGPU();
         if (!S.qualityOverwritten)
         {
 
@@ -61,7 +61,7 @@ public class DeviceChecking : MonoBehaviour
             else if (totalTime > 2.3f)
                 S.qualityHigh = false;
             else
-                S.qualityHigh = g > 8 && gpu;
+                S.qualityHigh = grade > 8 && highEndGpu;
 
             if(S.qualityHigh)
                 GA.API.Design.NewEvent("HQ:"+SystemInfo.deviceName+ " "+SystemInfo.deviceModel+" "+SystemInfo.graphicsDeviceName, totalTime);
@@ -75,12 +75,9 @@ public class DeviceChecking : MonoBehaviour
     bool HasHighEndGPU()
     {
         bool ok = false;
-        ok = false;
         int gpu = GetNumberFromString(SystemInfo.graphicsDeviceName);
         if (gpu <= 20)
             gpu = 10000;
-        if (gpu == 0)
-            gpu = 0;
 
         if (SystemInfo.deviceType == DeviceType.Console) return true;
         if (SystemInfo.deviceType == DeviceType.Desktop) return true;
@@ -185,7 +182,7 @@ public class DeviceChecking : MonoBehaviour
     int GetNumberFromString(string stringToParse)
     {
         int val = 0;
-        string num = string.Empty;
+        string digits = string.Empty;
         bool start = char.IsDigit(stringToParse[0]);
 
         for (int i = 0; i < stringToParse.Length; i++)
@@ -193,17 +190,17 @@ public class DeviceChecking : MonoBehaviour
             if (char.IsDigit(stringToParse[i]))
             {
                 if (start)
-                    num += stringToParse[i];
+                    digits += stringToParse[i];
                 else
                 {
-                    num=stringToParse[i].ToString();
+                    digits=stringToParse[i].ToString();
                     start = true;
                 }
             }
             else if (start) break;
         }
         
-        int.TryParse(num, out val);
+        int.TryParse(digits, out val);
         return val;
     }
 }

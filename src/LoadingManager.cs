@@ -59,10 +59,10 @@ public class LoadingManager : MonoBehaviour
 			// Bosses are counted from the last one backward: with three per world, world 1's first
 			// boss yields 8 and its last 6; both messages and the character sprite use this 0-8
 			// index.
-			int number = ( S.worldNumber - 1) * 3 + S.currentLevel - firstBoss;
-			number = 8 - number;
-			message.text = messages[number];
-			character.sprite = Resources.Load<Sprite>("Characters/Characters-Loading/" + number);
+			int bossIndex = ( S.worldNumber - 1) * 3 + S.currentLevel - firstBoss;
+			bossIndex = 8 - bossIndex;
+			message.text = messages[bossIndex];
+			character.sprite = Resources.Load<Sprite>("Characters/Characters-Loading/" + bossIndex);
 			nameLabel.text = Variables.GetLevelDetails(Variables.level.opponentName, -1) as string;
 			titleLabel.gameObject.SetActive(true);
 			titleLabel.text = "Loading...";
@@ -82,7 +82,7 @@ public class LoadingManager : MonoBehaviour
 		// Places the character at the screen's bottom-left corner at the camera's depth before it
 		// slides in from 8 units left.
 		Vector3 pos = loadingCam.ScreenToWorldPoint(new Vector3(0,0,8.279602f));
-		character.transform.position = new Vector3(pos.x,pos.y,pos.z);
+		character.transform.position = pos;
 		
 		var args = new Hashtable();
 		args.Add("time", 0.5f);
@@ -90,7 +90,7 @@ public class LoadingManager : MonoBehaviour
 		args.Add("x",character.transform.position.x - 8);
 		args.Add("oncomplete", "ChangeScreen");
 		args.Add("oncompletetarget", gameObject);
-		float aspectRatio = (float)Screen.width/(float)Screen.height;
+		float aspectRatio = (float)Screen.width/Screen.height;
 		// Wider screens, above about 1.55:1, get a larger character.
 		if(aspectRatio > 1.55f)
 			character.transform.localScale = new Vector3(1.5f,1.5f,1.2f);

@@ -106,12 +106,12 @@ public static class PlayerPrefsX
         {
             return GetIntArray(key);
         }
-        int[] byteArray = new int[defaultSize];
-        for (int byteIterator = 0; byteIterator < defaultSize; byteIterator++)
+        int[] intArray = new int[defaultSize];
+        for (int intIterator = 0; intIterator < defaultSize; intIterator++)
         {
-            byteArray[byteIterator] = defaultValue;
+            intArray[intIterator] = defaultValue;
         }
-        return byteArray;
+        return intArray;
     }
 
     public static bool SetIntArray(string key, params int[] intArray)
@@ -259,18 +259,18 @@ public static class PlayerPrefsX
         string typeNames = "00";
 
         string typeName;
-        int ArrayListIterator2 = 0;
+        int elementIndex = 0;
 
-        for (int ArrayListIterator1 = 0; ArrayListIterator1 < arrayList.Length; ArrayListIterator1++)
+        for (int listIndex = 0; listIndex < arrayList.Length; listIndex++)
         {
-            ArrayListIterator2 = 0;
-            foreach (var item in arrayList[ArrayListIterator1])
+            elementIndex = 0;
+            foreach (var item in arrayList[listIndex])
             {
                 typeName = item.GetType().FullName;
 
                 // Only the first list supplies type codes, so every list must hold the same types
                 // in the same order.
-                if (ArrayListIterator1 == 0)
+                if (listIndex == 0)
                 {
                     typeNames += typeName.Substring(7, 2);
                 }
@@ -280,27 +280,27 @@ public static class PlayerPrefsX
                     case "System.Int32":
                         // Each element goes under key + list index + "-" + element index, for
                         // example "save1-2" for list 1, element 2.
-                        PlayerPrefs.SetInt(key + ArrayListIterator1.ToString() + "-" + ArrayListIterator2.ToString(), (int)item);
+                        PlayerPrefs.SetInt(key + listIndex.ToString() + "-" + elementIndex.ToString(), (int)item);
                         break;
                     case "System.String":
-                        PlayerPrefs.SetString(key + ArrayListIterator1.ToString() + "-" + ArrayListIterator2.ToString(), (string)item);
+                        PlayerPrefs.SetString(key + listIndex.ToString() + "-" + elementIndex.ToString(), (string)item);
                         break;
                     case "System.Single":
-                        PlayerPrefs.SetFloat(key + ArrayListIterator1.ToString() + "-" + ArrayListIterator2.ToString(), (float)item);
+                        PlayerPrefs.SetFloat(key + listIndex.ToString() + "-" + elementIndex.ToString(), (float)item);
                         break;
                     case "System.Boolean":
                         // A bool is stored as 1 or 0.
-                        PlayerPrefs.SetInt(key + ArrayListIterator1.ToString() + "-" + ArrayListIterator2.ToString(), ((bool)item == true) ? 1 : 0);
+                        PlayerPrefs.SetInt(key + listIndex.ToString() + "-" + elementIndex.ToString(), ((bool)item == true) ? 1 : 0);
                         break;
                     case "System.Byte[]":
-                        SetByteArray(key + ArrayListIterator1.ToString() + "-" + ArrayListIterator2.ToString(), (byte[])item);
+                        SetByteArray(key + listIndex.ToString() + "-" + elementIndex.ToString(), (byte[])item);
                         break;
                     // Other types are not written but still take an index and a code. The reader
                     // skips those codes, so such lists come back shorter.
                     default:
                         break;
                 }
-                ArrayListIterator2++;
+                elementIndex++;
             }
         }
         PlayerPrefs.SetInt(key, 0); // this will trigger the "exist" of this data bundle
@@ -343,9 +343,9 @@ public static class PlayerPrefsX
                         tempArrayList[arrays].Add(PlayerPrefs.GetFloat(key + arrays.ToString() + "-" + elements.ToString()));
                         break;
                     case "Bo":
-                        int retrieval3 = PlayerPrefs.GetInt(key + arrays.ToString() + "-" + elements.ToString());
+                        int storedBool = PlayerPrefs.GetInt(key + arrays.ToString() + "-" + elements.ToString());
                         // Any stored value other than 1 reads back as false.
-                        tempArrayList[arrays].Add((retrieval3 == 1) ? true : false);
+                        tempArrayList[arrays].Add((storedBool == 1) ? true : false);
                         break;
                     case "By":
                         tempArrayList[arrays].Add(GetByteArray(key + arrays.ToString() + "-" + elements.ToString()));
@@ -373,16 +373,16 @@ public static class PlayerPrefsX
         string typeNames = "00";
 
         string typeName;
-        int ArrayListIterator2 = 0;
+        int elementIndex = 0;
 
-        for (int ArrayListIterator1 = 0; ArrayListIterator1 < arrayList.Count; ArrayListIterator1++)
+        for (int listIndex = 0; listIndex < arrayList.Count; listIndex++)
         {
-            ArrayListIterator2 = 0;
-            foreach (var item in arrayList[ArrayListIterator1])
+            elementIndex = 0;
+            foreach (var item in arrayList[listIndex])
             {
                 typeName = item.GetType().FullName;
 
-                if (ArrayListIterator1 == 0)
+                if (listIndex == 0)
                 {
                     typeNames += typeName.Substring(7, 2);
                 }
@@ -390,24 +390,24 @@ public static class PlayerPrefsX
                 switch (typeName)
                 {
                     case "System.Int32":
-                        PlayerPrefs.SetInt(key + ArrayListIterator1.ToString() + "-" + ArrayListIterator2.ToString(), (int)item);
+                        PlayerPrefs.SetInt(key + listIndex.ToString() + "-" + elementIndex.ToString(), (int)item);
                         break;
                     case "System.String":
-                        PlayerPrefs.SetString(key + ArrayListIterator1.ToString() + "-" + ArrayListIterator2.ToString(), (string)item);
+                        PlayerPrefs.SetString(key + listIndex.ToString() + "-" + elementIndex.ToString(), (string)item);
                         break;
                     case "System.Single":
-                        PlayerPrefs.SetFloat(key + ArrayListIterator1.ToString() + "-" + ArrayListIterator2.ToString(), (float)item);
+                        PlayerPrefs.SetFloat(key + listIndex.ToString() + "-" + elementIndex.ToString(), (float)item);
                         break;
                     case "System.Boolean":
-                        PlayerPrefs.SetInt(key + ArrayListIterator1.ToString() + "-" + ArrayListIterator2.ToString(), ((bool)item == true) ? 1 : 0);
+                        PlayerPrefs.SetInt(key + listIndex.ToString() + "-" + elementIndex.ToString(), ((bool)item == true) ? 1 : 0);
                         break;
                     case "System.Byte[]":
-                        SetByteArray(key + ArrayListIterator1.ToString() + "-" + ArrayListIterator2.ToString(), (byte[])item);
+                        SetByteArray(key + listIndex.ToString() + "-" + elementIndex.ToString(), (byte[])item);
                         break;
                     default:
                         break;
                 }
-                ArrayListIterator2++;
+                elementIndex++;
             }
         }
         PlayerPrefs.SetInt(key, 0); // this will trigger the "exist" of this data bundle
@@ -449,8 +449,8 @@ public static class PlayerPrefsX
                         tempArrayList[arrays].Add(PlayerPrefs.GetFloat(key + arrays.ToString() + "-" + elements.ToString()));
                         break;
                     case "Bo":
-                        int retrieval3 = PlayerPrefs.GetInt(key + arrays.ToString() + "-" + elements.ToString());
-                        tempArrayList[arrays].Add((retrieval3 == 1) ? true : false);
+                        int storedBool = PlayerPrefs.GetInt(key + arrays.ToString() + "-" + elements.ToString());
+                        tempArrayList[arrays].Add((storedBool == 1) ? true : false);
                         break;
                     case "By":
                         tempArrayList[arrays].Add(GetByteArray(key + arrays.ToString() + "-" + elements.ToString()));

@@ -19,7 +19,7 @@ public class PointsStory : MonoBehaviour
 
 		// Half the row length, used to centre the dots on the parent, e.g. 4 points span 150 so
 		// they sit from -75 to 75.
-		jumate = (float)(totalPoints-1)*0.5f*distanceBetweenThem;
+		jumate = (totalPoints-1)*0.5f*distanceBetweenThem;
 		
 		for (int i=0; i<totalPoints; i++)
 		{
@@ -28,7 +28,7 @@ public class PointsStory : MonoBehaviour
 			go.transform.localScale = Vector3.one;
 			go.transform.localEulerAngles = Vector3.zero;
 			
-			float pos = distanceBetweenThem*(float)(i);
+			float pos = distanceBetweenThem*i;
 			go.transform.localPosition = new Vector3(pos - jumate, 0);
 		}
 		
@@ -51,7 +51,7 @@ public class PointsStory : MonoBehaviour
 			hash.Add("time",0.2f);
 			hash.Add("oncomplete","MoveSelected");
 			hash.Add("easetype",iTween.EaseType.linear);
-			hash.Add("oncompletetarget",this.gameObject);
+			hash.Add("oncompletetarget",gameObject);
 			hash.Add("oncompleteparams",currentPoint);
 			hash.Add("scale", Vector3.zero);
 		
@@ -71,7 +71,7 @@ public class PointsStory : MonoBehaviour
 			// The grow tween also calls MoveSelected on completion, so it re-runs for the same
 			// point again and again while the object lives.
 			hash.Add("oncomplete","MoveSelected");
-			hash.Add("oncompletetarget",this.gameObject);
+			hash.Add("oncompletetarget",gameObject);
 			hash.Add("oncompleteparams",currentPoint);
 			hash.Add("scale", Vector3.one);
 		

@@ -286,11 +286,11 @@ public class S: MonoBehaviour
 		if(!PlayerPrefs.HasKey("currentLevel"))
 		{
 			GA.API.Design.NewEvent("Lang:"+Application.systemLanguage.ToString());
-			GA.API.Design.NewEvent("FillRate:",(float)SystemInfo.graphicsPixelFillrate);
-			GA.API.Design.NewEvent("GrapMem:",(float)SystemInfo.graphicsMemorySize);
-			GA.API.Design.NewEvent("ShadLvl:",(float)SystemInfo.graphicsShaderLevel);
-			GA.API.Design.NewEvent("MemSize:",(float)SystemInfo.systemMemorySize);
-			GA.API.Design.NewEvent("ProcNum:",(float)SystemInfo.processorCount);
+			GA.API.Design.NewEvent("FillRate:",SystemInfo.graphicsPixelFillrate);
+			GA.API.Design.NewEvent("GrapMem:",SystemInfo.graphicsMemorySize);
+			GA.API.Design.NewEvent("ShadLvl:",SystemInfo.graphicsShaderLevel);
+			GA.API.Design.NewEvent("MemSize:",SystemInfo.systemMemorySize);
+			GA.API.Design.NewEvent("ProcNum:",SystemInfo.processorCount);
 			GA.API.Design.NewEvent("OpSys:"+SystemInfo.operatingSystem);
 			
 		}

@@ -64,9 +64,9 @@ public class SaveData : MonoBehaviour {
 	{
 		// It works on a clone because the loop writes into data, and changing a Hashtable while
 		// enumerating it throws.
-		Hashtable keys = (Hashtable)data.Clone();
+		Hashtable snapshot = (Hashtable)data.Clone();
 		
-		foreach(DictionaryEntry item in keys){
+		foreach(DictionaryEntry item in snapshot){
 			
 			string type = item.Value.GetType().FullName;
 			type = type.Substring(0, Mathf.Min(type.Length, 31) );
@@ -94,7 +94,7 @@ public class SaveData : MonoBehaviour {
 					data[item.Key.ToString()] = PlayerPrefsX.GetListsOfArrayLists(item.Key.ToString());
 					
 					if(S.ownedCars.Count > 0){
-						Debug.Log((string)CollectionFormatter.ToString(S.ownedCars[0]));
+						Debug.Log(CollectionFormatter.ToString(S.ownedCars[0]));
 					}
 					
 					break;
@@ -154,10 +154,10 @@ public class SaveData : MonoBehaviour {
 		int hasBoughtSomething = PlayerPrefs.GetInt("hasBoughtSomething");
 		
 		
-		Hashtable keys = (Hashtable)data.Clone();
+		Hashtable snapshot = (Hashtable)data.Clone();
 		
 		
-		foreach(DictionaryEntry item in keys)
+		foreach(DictionaryEntry item in snapshot)
 	   	{
 			string type = item.Value.GetType().FullName;
 			type = type.Substring(0, Mathf.Min(type.Length, 31) );

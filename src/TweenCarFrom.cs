@@ -15,7 +15,7 @@ public class TweenCarFrom : MonoBehaviour
 		// tween target.
 		yield return new WaitForEndOfFrame();
 		
-		TweenPosition tw = GetComponent<TweenPosition>() as TweenPosition;
+		TweenPosition tw = GetComponent<TweenPosition>();
 		if (tw)
 		{						
 			tw.to = transform.localPosition;

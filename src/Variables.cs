@@ -214,20 +214,20 @@ public class Variables : MonoBehaviour {
 			currentLevel += S.currentLevel;
 		}
 		// There is no bounds check, so a computed index outside 0..60 throws.
-		object di = levels[currentLevel][(int)currentDetail];
+		object detail = levels[currentLevel][(int)currentDetail];
 		if (currentDetail == Variables.level.prize){
 			// While S.introPoint is 1 or less, the full prize is always returned and the replay
 			// cut is skipped.
 			if (S.introPoint <= 1){
-				return di;
+				return detail;
 			}
 			// Replays of a level already marked done in S.levelsDone pay a quarter of the prize,
 			// cast back to int, so 3000 becomes 750. Level 0 of each world always pays in full.
 			if (S.currentLevel != 0 && S.levelsDone[S.currentLevel] == 1){
-				di = (int)((int)di * 0.25f);
+				detail = (int)((int)detail * 0.25f);
 			}
 		}
-		return di;
+		return detail;
 	}
 
 	public static float power(float _power){
@@ -256,28 +256,28 @@ public class Variables : MonoBehaviour {
 	public static int[] minAccelerations(float power){
 		// The table is built fresh on each call, so callers may change the returned array without
 		// affecting later calls.
-		int[] ri = new int[8]{5, 4, 3, 2, 2, 1, 1, 1};
+		int[] accelerations = new int[8]{5, 4, 3, 2, 2, 1, 1, 1};
 		// Power below 1 gives a factor under 1, so the truncation can drop small entries. At power
 		// 0.9 the factor is 0.99, which turns 1 into 0 and 2 into 1.
-		float de = 0.9f + power * 0.1f;
+		float factor = 0.9f + power * 0.1f;
 		for(int i = 0; i < 8; i++){
-			float di = ri[i] * de;
-			ri[i] = (int)di;
+			float scaled = accelerations[i] * factor;
+			accelerations[i] = (int)scaled;
 		}
-		return ri;
+		return accelerations;
 	}
 	/// <summary>
 	/// Per-gear maximum acceleration, using the same scaling and truncation as minAccelerations.
 	/// With power 6, 16 becomes 24 and 2 becomes 3.
 	/// </summary>
 	public static int[] maxAccelerations(float power){
-		int[] ri = new int[8]{16, 8, 7, 6, 5, 4, 3, 2};
-		float de = 0.9f + power * 0.1f;
+		int[] accelerations = new int[8]{16, 8, 7, 6, 5, 4, 3, 2};
+		float factor = 0.9f + power * 0.1f;
 		for(int i = 0; i < 8; i++){
-			float di = ri[i] * de;
-			ri[i] = (int)di;
+			float scaled = accelerations[i] * factor;
+			accelerations[i] = (int)scaled;
 		}
-		return ri;
+		return accelerations;
 	}
 
 
